@@ -1241,7 +1241,6 @@ namespace SchematicDatasetEditor
 						switch (this.ItemType)
 						{
 							case ItemType.Server:
-							case ItemType.ServerQueriesFiltered:
 								canUpdate = true;
 								break;
 							case ItemType.Folder:

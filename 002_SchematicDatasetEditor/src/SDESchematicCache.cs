@@ -295,5 +295,7 @@ namespace SchematicDatasetEditor
         FolderDataSources, 
         FolderExternalReferences, 
         FolderUnassociatedElementClasses,
+
+        GeodatabaseTable,
     }
 }

@@ -19,7 +19,6 @@ using ESRI.ArcGIS.Catalog;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.SystemUI;
 
-using ADODB;
 
 namespace SchematicDatasetEditor.Dialogs
 {

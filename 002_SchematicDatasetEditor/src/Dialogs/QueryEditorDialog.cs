@@ -144,13 +144,13 @@ namespace SchematicDatasetEditor.Dialogs
 				_schematicDataset = schematicDataset;
 				if (_schematicDataset == null) throw new ArgumentNullException("schematicDataset");
 				if (queryPvItem == null || queryPvItem.SchematicObject == null) throw new ArgumentNullException("queryPvItem");
-				// Element and object classes are edited directly. Attributes are accepted only
+				// Element and diagram classes are edited directly. Attributes are accepted only
 				// when they are query attributes. Any other item type raises an ArgumentException,
 				// which the catch block turns into a message and a close.
 				switch (queryPvItem.ItemType)
 				{
 					case ItemType.ElementClass:
-					case ItemType.ObjectClass:
+					case ItemType.DiagramClass:
 						_objectClass = queryPvItem.SchematicObject as ISchematicObjectClass;
 						_queryAttribute = null;
 						_editingAttribute = false;
