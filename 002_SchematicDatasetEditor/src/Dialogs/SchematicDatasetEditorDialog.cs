@@ -120,6 +120,8 @@ namespace SchematicDatasetEditor.Dialogs
            
             #endregion
 
+            menuItem_Dataset_Save.Click += new EventHandler(projectToolStripButton_Save_Click);
+
             #region EditAssociations Custom Contol
 
             editAssociations1.OnAssociationsChanged += new EventHandler<EditAssociations.OnAssociationsChangedEventArgs>(editAssociations1_OnAssociationsChanged);
