@@ -79,7 +79,7 @@ namespace ESRI.ArcGIS.Catalog
     {
       get
       {
-        if (_dataset == null) _dataset = (IDataset)SchematicDatasetClass.Open(_path);
+        if (_dataset == null) _dataset = SchematicDatasetClass.Open(_path);
         return _dataset;
       }
     }

@@ -251,3 +251,107 @@ namespace ESRI.ArcGIS.Geodatabase
 
   public class FieldCheckerClass : FieldChecker { }
 }
+
+namespace ESRI.ArcGIS.Geodatabase
+{
+  using System.IO;
+
+  public class EnumDatasetNameClass : IEnumDatasetName
+  {
+    private readonly List<IDatasetName> _items;
+    private int _next;
+    public EnumDatasetNameClass(IEnumerable<IDatasetName> items) { _items = new List<IDatasetName>(items); }
+    public void Reset() { _next = 0; }
+    public IDatasetName Next() { return (_next < _items.Count) ? _items[_next++] : null; }
+  }
+
+  public class EnumDatasetClass : IEnumDataset
+  {
+    private readonly List<IDataset> _items;
+    private int _next;
+    public EnumDatasetClass(IEnumerable<IDataset> items) { _items = new List<IDataset>(items); }
+    public void Reset() { _next = 0; }
+    public IDataset Next() { return (_next < _items.Count) ? _items[_next++] : null; }
+  }
+
+  // A file geodatabase: a folder whose name ends in .gdb. Its connection property DATABASE
+  // is the folder. The tables and feature classes it lists are the resolvers' answers.
+  public class FileGdbWorkspace : IWorkspace, IDataset, ISQLSyntax, IWorkspaceProperties
+  {
+    // Other parts of the stand-in add what a folder holds: (workspace, type) -> names / datasets.
+    public static readonly List<Func<FileGdbWorkspace, esriDatasetType, IEnumerable<IDatasetName>>> DatasetNameSources = new List<Func<FileGdbWorkspace, esriDatasetType, IEnumerable<IDatasetName>>>();
+    public static readonly List<Func<FileGdbWorkspace, esriDatasetType, IEnumerable<IDataset>>> DatasetSources = new List<Func<FileGdbWorkspace, esriDatasetType, IEnumerable<IDataset>>>();
+
+    public FileGdbWorkspace(string path) { PathName = Path.GetFullPath(path); }
+
+    public string PathName { get; private set; }
+    public esriWorkspaceType Type { get { return esriWorkspaceType.esriLocalDatabaseWorkspace; } }
+    public string Name { get { return Path.GetFileName(PathName); } }
+    public IName FullName { get { return new FileGdbWorkspaceName(PathName); } }
+    esriDatasetType IDataset.Type { get { return esriDatasetType.esriDTContainer; } }
+
+    public IPropertySet ConnectionProperties
+    {
+      get
+      {
+        IPropertySet properties = new PropertySetClass();
+        properties.SetProperty("DATABASE", PathName);
+        return properties;
+      }
+    }
+
+    public IEnumDatasetName get_DatasetNames(esriDatasetType DatasetType)
+    {
+      List<IDatasetName> names = new List<IDatasetName>();
+      foreach (Func<FileGdbWorkspace, esriDatasetType, IEnumerable<IDatasetName>> source in DatasetNameSources)
+        names.AddRange(source(this, DatasetType));
+      return new EnumDatasetNameClass(names);
+    }
+
+    public IEnumDataset get_Datasets(esriDatasetType DatasetType)
+    {
+      List<IDataset> datasets = new List<IDataset>();
+      foreach (Func<FileGdbWorkspace, esriDatasetType, IEnumerable<IDataset>> source in DatasetSources)
+        datasets.AddRange(source(this, DatasetType));
+      return new EnumDatasetClass(datasets);
+    }
+
+    // "db.owner.table", "owner.table" or "table"
+    public void ParseTableName(string FullName, out string DbName, out string OwnerName, out string TableName)
+    {
+      string[] parts = (FullName ?? string.Empty).Split('.');
+      TableName = parts[parts.Length - 1];
+      OwnerName = (parts.Length > 1) ? parts[parts.Length - 2] : string.Empty;
+      DbName = (parts.Length > 2) ? parts[parts.Length - 3] : string.Empty;
+    }
+
+    public IWorkspaceProperty get_Property(esriWorkspacePropertyGroupType PropertyGroup, int PropertyType)
+    {
+      object value = (PropertyType == (int)esriWorkspaceProperty.esriWorkspacePropHighPrecision) ? (object)true : null;
+      return new WorkspaceProperty(value);
+    }
+
+    private class WorkspaceProperty : IWorkspaceProperty
+    {
+      public WorkspaceProperty(object value) { PropertyValue = value; }
+      public object PropertyValue { get; private set; }
+    }
+  }
+
+  public class FileGdbWorkspaceName : IWorkspaceName, IName
+  {
+    public FileGdbWorkspaceName(string path) { PathName = Path.GetFullPath(path); }
+    public string PathName { get; private set; }
+    public object Open() { return new FileGdbWorkspace(PathName); }
+
+    public IPropertySet ConnectionProperties
+    {
+      get
+      {
+        IPropertySet properties = new PropertySetClass();
+        properties.SetProperty("DATABASE", PathName);
+        return properties;
+      }
+    }
+  }
+}

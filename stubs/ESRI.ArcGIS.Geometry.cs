@@ -101,7 +101,7 @@ namespace ESRI.ArcGIS.Geometry
   {
     private double _xMin = -450359962737.0496, _xMax = 450359962737.0496, _yMin = -450359962737.0496, _yMax = 450359962737.0496;
     private double _xyResolution = double.NaN;
-    private double _xyTolerance = double.NaN, _zTolerance = double.NaN, _mTolerance = double.NaN;
+    private double _xyTolerance = double.NaN, _mTolerance = double.NaN;
 
     public UnknownCoordinateSystemClass() { MResolution = double.NaN; IsHighPrecision = true; }
 
@@ -127,7 +127,7 @@ namespace ESRI.ArcGIS.Geometry
     public esriSRToleranceEnum MToleranceValid { get { return Valid(_mTolerance); } }
     public void SetDefaultXYTolerance() { _xyTolerance = 0.001; }
     public void SetMinimumXYTolerance() { _xyTolerance = double.IsNaN(_xyResolution) ? 0.0002 : 2 * _xyResolution; }
-    public void SetMinimumZTolerance() { _zTolerance = 0.0002; }
+    public void SetMinimumZTolerance() { } // no Z values are kept
     public void SetMinimumMTolerance() { _mTolerance = double.IsNaN(MResolution) ? 0.0002 : 2 * MResolution; }
 
     private static esriSRToleranceEnum Valid(double tolerance)

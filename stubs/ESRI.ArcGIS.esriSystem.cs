@@ -108,6 +108,7 @@ namespace ESRI.ArcGIS.esriSystem
   {
     private static readonly Dictionary<string, Func<object>> _factories = new Dictionary<string, Func<object>>();
     private static readonly Dictionary<string, List<string>> _categories = new Dictionary<string, List<string>>();
+    private static readonly Dictionary<Type, string> _classIDs = new Dictionary<Type, string>();
 
     public static string Normalize(string guid)
     {
@@ -147,7 +148,17 @@ namespace ESRI.ArcGIS.esriSystem
         if (!_factories.TryGetValue(Normalize(classID), out factory))
           return null;
       }
-      return factory();
+      object created = factory();
+      if (created != null)
+        lock (_factories) _classIDs[created.GetType()] = Normalize(classID);
+      return created;
+    }
+
+    // The class id an object was created under; null for objects not made here.
+    public static string ClassIDOf(object value)
+    {
+      string classID;
+      lock (_factories) return (value != null && _classIDs.TryGetValue(value.GetType(), out classID)) ? classID : null;
     }
 
     public static IList<string> GetCategoryMembers(string categoryID)
