@@ -20,11 +20,6 @@ namespace ESRI.ArcGIS.Schematic
     esriSchematicNodeOnLinkType = 3,
     esriSchematicSubLinkType = 4,
     esriSchematicLinkPointType = 5,
-    esriSchematicElementTypeNode = 0,
-    esriSchematicElementTypeLink = 1,
-    esriSchematicElementTypeDrawing = 2,
-    esriSchematicElementTypeNodeOnLink = 3,
-    esriSchematicElementTypeSubLink = 4,
   }
 
   public enum esriSchematicExternalQueryEvaluationMode
@@ -33,8 +28,6 @@ namespace ESRI.ArcGIS.Schematic
     esriSchematicExternalQueryEvaluationModeBuild = 1,
     esriSchematicExternalQueryEvaluationModeLoad = 2,
     esriSchematicClassicNoHistorySupport = 3,
-    esriSchematicExternalQueryEvaluationModeNone = 0,
-    esriSchematicExternalQueryEvaluationModeRequery = 1,
   }
 
   public enum esriSchematicAttributeEvaluationMode

@@ -26,21 +26,20 @@ namespace SchematicDatasetEditor
       _schematicDatasetFullName = gxObject.FullName;
       _isReadOnly = false;
 
+      if (!IsCurrentRelease && (SplashScreen != null) && SplashScreen.Visible) SplashScreen.Close();
       if (IsVersionPriorTo10)
       {
         // a dataset of a very early release can't be opened
-        if ((SplashScreen != null) && SplashScreen.Visible) SplashScreen.Close();
         MessageBox.Show(_resUtils.ReplaceMacros(Properties.Resources.message_IsVeryEarlierVersion, new string[] { SchematicDatasetName }),
                         Properties.Resources.message_IsEarlierVersion_Title, MessageBoxButtons.OK, MessageBoxIcon.Stop);
         _isCanceled = true;
       }
-      else if (!IsCurrentRelease)
+      else if (!IsCurrentRelease &&
+               MessageBox.Show(_resUtils.ReplaceMacros(Properties.Resources.message_IsEarlierVersion, new string[] { SchematicDatasetName }),
+                               Properties.Resources.message_IsEarlierVersion_Title, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
       {
-        // a dataset of an earlier release is opened read-only
-        if ((SplashScreen != null) && SplashScreen.Visible) SplashScreen.Close();
-        MessageBox.Show(_resUtils.ReplaceMacros(Properties.Resources.message_IsEarlierVersion, new string[] { SchematicDatasetName }),
-                        Properties.Resources.message_IsEarlierVersion_Title, MessageBoxButtons.OK, MessageBoxIcon.Information);
-        _isReadOnly = true;
+        // saving a dataset of an earlier release upgrades it: the user didn't want to go on
+        _isCanceled = true;
       }
       else
       {

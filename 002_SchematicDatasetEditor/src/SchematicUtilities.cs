@@ -345,10 +345,10 @@ namespace SchematicDatasetEditor
 
             if (setEvaluationModeIfInconsistent)
             {
-                if (isQueried && objectClass.ExternalQueryEvaluationMode == esriSchematicExternalQueryEvaluationMode.esriSchematicExternalQueryEvaluationModeNone)
-                    objectClass.ExternalQueryEvaluationMode = esriSchematicExternalQueryEvaluationMode.esriSchematicExternalQueryEvaluationModeRequery;
-                else if (!isQueried && objectClass.ExternalQueryEvaluationMode != esriSchematicExternalQueryEvaluationMode.esriSchematicExternalQueryEvaluationModeNone)
-                    objectClass.ExternalQueryEvaluationMode = esriSchematicExternalQueryEvaluationMode.esriSchematicExternalQueryEvaluationModeNone;
+                if (isQueried && objectClass.ExternalQueryEvaluationMode == esriSchematicExternalQueryEvaluationMode.esriSchematicExternalQueryEvaluationModeNoQuery)
+                    objectClass.ExternalQueryEvaluationMode = esriSchematicExternalQueryEvaluationMode.esriSchematicExternalQueryEvaluationModeBuild;
+                else if (!isQueried && objectClass.ExternalQueryEvaluationMode != esriSchematicExternalQueryEvaluationMode.esriSchematicExternalQueryEvaluationModeNoQuery)
+                    objectClass.ExternalQueryEvaluationMode = esriSchematicExternalQueryEvaluationMode.esriSchematicExternalQueryEvaluationModeNoQuery;
             }
 
             return isQueried;

@@ -110,7 +110,7 @@ namespace SchematicDatasetEditor.Dialogs
             {
                 // Drawing is never offered as a choice, although DescriptionToSchematicElementType
                 // can still map its description back.
-                if (type == esriSchematicElementType.esriSchematicElementTypeDrawing)
+                if (type == esriSchematicElementType.esriSchematicDrawingType)
                     continue;
 
                 typeColumn.Items.Add(
@@ -227,12 +227,12 @@ namespace SchematicDatasetEditor.Dialogs
             if (isLinkFeatureClass)
             {
                 typeIndex = typeColumn.Items.IndexOf(
-                    SchematicElementTypeToDescription(esriSchematicElementType.esriSchematicElementTypeLink));
+                    SchematicElementTypeToDescription(esriSchematicElementType.esriSchematicLinkType));
             }
             else
             {
                 typeIndex = typeColumn.Items.IndexOf(
-                    SchematicElementTypeToDescription(esriSchematicElementType.esriSchematicElementTypeNode));
+                    SchematicElementTypeToDescription(esriSchematicElementType.esriSchematicNodeType));
             }            
             // If the description is not found, the cell stays empty, and on Accept
             // DescriptionToSchematicElementType turns that null into Node.
@@ -299,19 +299,19 @@ namespace SchematicDatasetEditor.Dialogs
             string description = type.ToString();
             switch (type)
             {
-                case ESRI.ArcGIS.Schematic.esriSchematicElementType.esriSchematicElementTypeDrawing:
+                case ESRI.ArcGIS.Schematic.esriSchematicElementType.esriSchematicDrawingType:
                     description = Properties.Resources.item_ElementClass_Drawing;
                     break;
-                case ESRI.ArcGIS.Schematic.esriSchematicElementType.esriSchematicElementTypeLink:
+                case ESRI.ArcGIS.Schematic.esriSchematicElementType.esriSchematicLinkType:
                     description = Properties.Resources.item_ElementClass_Link;
                     break;
-                case ESRI.ArcGIS.Schematic.esriSchematicElementType.esriSchematicElementTypeNode:
+                case ESRI.ArcGIS.Schematic.esriSchematicElementType.esriSchematicNodeType:
                     description = Properties.Resources.item_ElementClass_Node;
                     break;
-                case ESRI.ArcGIS.Schematic.esriSchematicElementType.esriSchematicElementTypeNodeOnLink:
+                case ESRI.ArcGIS.Schematic.esriSchematicElementType.esriSchematicNodeOnLinkType:
                     description = Properties.Resources.item_ElementClass_NodeOnLink;
                     break;
-                case ESRI.ArcGIS.Schematic.esriSchematicElementType.esriSchematicElementTypeSubLink:
+                case ESRI.ArcGIS.Schematic.esriSchematicElementType.esriSchematicSubLinkType:
                     description = Properties.Resources.item_ElementClass_SubLink;
                     break;
             }
@@ -325,20 +325,20 @@ namespace SchematicDatasetEditor.Dialogs
         private esriSchematicElementType DescriptionToSchematicElementType(object typeName)
         {
             if (typeName == null)
-                return esriSchematicElementType.esriSchematicElementTypeNode;
+                return esriSchematicElementType.esriSchematicNodeType;
 
             if (typeName.Equals(Properties.Resources.item_ElementClass_Drawing))
-                return esriSchematicElementType.esriSchematicElementTypeDrawing;
+                return esriSchematicElementType.esriSchematicDrawingType;
             else if (typeName.Equals(Properties.Resources.item_ElementClass_Link))
-                return esriSchematicElementType.esriSchematicElementTypeLink;
+                return esriSchematicElementType.esriSchematicLinkType;
             else if (typeName.Equals(Properties.Resources.item_ElementClass_Node))
-                return esriSchematicElementType.esriSchematicElementTypeNode;
+                return esriSchematicElementType.esriSchematicNodeType;
             else if (typeName.Equals(Properties.Resources.item_ElementClass_NodeOnLink))
-                return esriSchematicElementType.esriSchematicElementTypeNodeOnLink;
+                return esriSchematicElementType.esriSchematicNodeOnLinkType;
             else if (typeName.Equals(Properties.Resources.item_ElementClass_SubLink))
-                return esriSchematicElementType.esriSchematicElementTypeSubLink;
+                return esriSchematicElementType.esriSchematicSubLinkType;
             else
-                return esriSchematicElementType.esriSchematicElementTypeNode;
+                return esriSchematicElementType.esriSchematicNodeType;
         }
 
         /// <summary>
