@@ -11,7 +11,6 @@ namespace ESRI.ArcGIS.Schematic
 {
   #region enums
 
-  // Two spellings are used by the editor; each pair has the same value.
   public enum esriSchematicElementType
   {
     esriSchematicNodeType = 0,
