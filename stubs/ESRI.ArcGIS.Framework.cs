@@ -1,6 +1,9 @@
 // Stand-in for the GIS host's framework library (namespace ESRI.ArcGIS.Framework):
 // only the types and members the code calls. Host dialogs are plain.
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 using ESRI.ArcGIS.esriSystem;
 
@@ -16,8 +19,8 @@ namespace ESRI.ArcGIS.Framework
     bool CanEdit(ISet Objects);
   }
 
-  // A plain property sheet: a PropertyGrid over the first object of the set.
-  // An object with no public property to edit cannot be edited (false).
+  // A plain property sheet: a PropertyGrid over the first object of the set; Cancel puts
+  // the values back. An object with no public property to edit cannot be edited (false).
   public class ComPropertySheetClass : IComPropertySheet
   {
     private string _title;
@@ -29,27 +32,46 @@ namespace ESRI.ArcGIS.Framework
 
     public bool CanEdit(ISet Objects)
     {
-      object target = First(Objects);
-      return (target != null) && (System.ComponentModel.TypeDescriptor.GetProperties(target).Count > 0);
+      return Editable(First(Objects)).Count > 0;
+    }
+
+    private static List<PropertyDescriptor> Editable(object target)
+    {
+      List<PropertyDescriptor> editable = new List<PropertyDescriptor>();
+      if (target != null)
+        foreach (PropertyDescriptor p in TypeDescriptor.GetProperties(target, new Attribute[] { BrowsableAttribute.Yes }))
+          if (!p.IsReadOnly) editable.Add(p);
+      return editable;
     }
 
     public bool EditProperties(ISet Objects, int hParentWnd)
     {
-      if (!CanEdit(Objects)) return false;
+      object target = First(Objects);
+      List<PropertyDescriptor> editable = Editable(target);
+      if (editable.Count == 0) return false;
+      List<object> values = editable.Select(p => p.GetValue(target)).ToList();
       using (Form form = new Form())
       using (PropertyGrid grid = new PropertyGrid())
       using (Button ok = new Button())
+      using (Button cancel = new Button())
       {
         form.Text = _title;
         grid.Dock = DockStyle.Fill;
-        grid.SelectedObject = First(Objects);
+        grid.SelectedObject = target;
         ok.Text = "OK";
         ok.Dock = DockStyle.Bottom;
         ok.DialogResult = DialogResult.OK;
+        cancel.Text = "Cancel";
+        cancel.Dock = DockStyle.Bottom;
+        cancel.DialogResult = DialogResult.Cancel;
         form.Controls.Add(grid);
         form.Controls.Add(ok);
+        form.Controls.Add(cancel);
         form.AcceptButton = ok;
-        return form.ShowDialog() == DialogResult.OK;
+        form.CancelButton = cancel;
+        if (form.ShowDialog() == DialogResult.OK) return true;
+        for (int i = 0; i < editable.Count; i++) editable[i].SetValue(target, values[i]);
+        return false;
       }
     }
 

@@ -457,7 +457,8 @@ namespace ESRI.ArcGIS.Schematic
 
   #region class registration
 
-  // Registers the classes created by class id: the 11 attribute kinds and the builders.
+  // Registers the classes created by class id: the 11 attribute kinds, the builders,
+  // the layout algorithms and the rule types.
   public static class SchematicClasses
   {
     public const string CATID_SchematicBuilders = "{E1C4348E-3FCD-4FB6-B80A-875D13259D8F}";
@@ -487,9 +488,25 @@ namespace ESRI.ArcGIS.Schematic
         Func<SchematicAttribute> create = kind.Value;
         ClassRegistry.Register(classID, () => { SchematicAttribute a = create(); a.KindID = classID; return a; });
       }
-      RegisterBuilder("1B9FA801-24FF-42D7-9F9E-44E9E4648EA9", "Network Dataset Builder");
+      RegisterBuilder(NetworkDatasetBuilderID, "Network Dataset Builder");
       RegisterBuilder("8ED485A9-8E59-4F29-AE6C-8F4116B4534A", "Standard Builder");
       RegisterBuilder("AEFE83EF-A3A2-4294-8904-7BBFEB8835A2", "XML Builder");
+      ClassRegistry.Register("13DDF98C-7B4E-483C-AE0C-9DC12AF7D9D3", () => new SchematicHierarchicalLayoutClass(), CATID_SchematicAlgorithms);
+      ClassRegistry.Register("013B0B67-56A6-4BAD-9078-B19A59413037", () => new SchematicRadialLayoutClass(), CATID_SchematicAlgorithms);
+      ClassRegistry.Register("543F00A7-126F-4C3E-A332-E789984E5DD3", () => new SchematicGridLayoutClass(), CATID_SchematicAlgorithms);
+      ClassRegistry.Register("0233B1DA-1116-4936-B6A2-07CC4729B58D", () => new SchematicGeographicLayoutClass(), CATID_SchematicAlgorithms);
+      RegisterRule("3440B083-10E6-4951-ADD5-25F001EAF2A7", () => new SchematicNodeRemovalRuleClass());
+      RegisterRule("BEDAD10D-C655-4B4A-91CB-750465B470EB", () => new SchematicLinkMergeRuleClass());
+      RegisterRule("68B41E03-8039-4E6C-81E6-E31FD98FFD99", () => new SchematicIsolatedNodeRemovalRuleClass());
+      RegisterRule(NetworkExpansionRuleID, () => new SchematicNetworkExpansionRuleClass());
+    }
+
+    internal const string NetworkDatasetBuilderID = "1B9FA801-24FF-42D7-9F9E-44E9E4648EA9";
+    internal const string NetworkExpansionRuleID = "CDE6BF1E-6658-4F9D-8CE5-EC2D859E2C4B";
+
+    private static void RegisterRule(string classID, Func<SchematicRuleClass> create)
+    {
+      ClassRegistry.Register(classID, () => { SchematicRuleClass r = create(); r.RuleClassID = classID; return r; }, CATID_SchematicRules);
     }
 
     private static void RegisterBuilder(string classID, string name)
@@ -509,8 +526,11 @@ namespace ESRI.ArcGIS.Schematic
   {
     private readonly string _classID;
     public SchematicBuilderClass(string name, string classID) { Name = name; _classID = classID; }
-    public string Name { get; private set; }
-    public UID ClassID { get { return SchematicClasses.NewUID(_classID); } }
+    [System.ComponentModel.Browsable(false)] public string Name { get; private set; }
+    [System.ComponentModel.Browsable(false)] public UID ClassID { get { return SchematicClasses.NewUID(_classID); } }
+    // its properties (the property sheet edits them; the dataset keeps them)
+    public bool AddConnectedNodes { get; set; }
+    public bool KeepLinkVertices { get; set; }
   }
 
   // A layer used as layer template: only its name is kept in the dataset.
@@ -2131,6 +2151,136 @@ namespace ESRI.ArcGIS.Schematic
     private readonly string _path;
     internal SchematicDatasetName(string path) { _path = path; }
     public object Open() { return SchematicDatasetClass.Open(_path); }
+  }
+
+  #endregion
+}
+
+// The layout algorithms and rule types registered under their categories. Each keeps its
+// settings in public properties of simple types, which the dataset file keeps (ObjectStore).
+namespace ESRI.ArcGIS.Schematic
+{
+  using System.ComponentModel;
+  using System.Runtime.InteropServices;
+  using ESRI.ArcGIS.Framework;
+
+  // Stand-in only: what the native algorithm-properties dialog (stubs/native/SchematicUILib.c)
+  // asks of the algorithm whose interface pointer it is given.
+  [ComVisible(true), Guid("45D241D1-5292-419E-9F35-A158910E5B64"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+  public interface ISchematicAlgorithmPropertyPage
+  {
+    [PreserveSig] int CanEditProperties();
+    [PreserveSig] int EditProperties([MarshalAs(UnmanagedType.BStr)] string Title);
+  }
+
+  #region layout algorithms
+
+  public abstract class SchematicAlgorithmClass : ISchematicAlgorithm, ISchematicAlgorithmPropertyPage
+  {
+    protected SchematicAlgorithmClass(string label) { Label = label; Available = true; }
+
+    [Browsable(false)] public string Label { get; private set; }
+    [Browsable(false)] public bool Available { get; set; }
+    [Browsable(false)] public bool Overridable { get; set; }
+
+    // the diagram class whose algorithm is edited, while its properties are edited
+    [Browsable(false)] public ISchematicDiagramClassName SchematicDiagramClassName { get; set; }
+
+    // the plain property sheet over the algorithm: 1 when it has something to edit / was edited
+    public int CanEditProperties() { return new ComPropertySheetClass().CanEdit(Objects()) ? 1 : 0; }
+
+    public int EditProperties(string Title)
+    {
+      IComPropertySheet sheet = new ComPropertySheetClass();
+      sheet.Title = Title;
+      return sheet.EditProperties(Objects(), 0) ? 1 : 0;
+    }
+
+    private ISet Objects()
+    {
+      ISet objects = new SetClass();
+      objects.Add(this);
+      return objects;
+    }
+  }
+
+  public class SchematicHierarchicalLayoutClass : SchematicAlgorithmClass
+  {
+    public SchematicHierarchicalLayoutClass() : base("Hierarchical") { LayerSpacing = 2; NodeSpacing = 1; TopToBottom = true; }
+    public double LayerSpacing { get; set; }
+    public double NodeSpacing { get; set; }
+    public bool TopToBottom { get; set; }
+  }
+
+  public class SchematicRadialLayoutClass : SchematicAlgorithmClass
+  {
+    public SchematicRadialLayoutClass() : base("Radial") { RadiusStep = 2; }
+    public double RadiusStep { get; set; }
+    public double StartAngle { get; set; }
+  }
+
+  public class SchematicGridLayoutClass : SchematicAlgorithmClass
+  {
+    public SchematicGridLayoutClass() : base("Grid") { Columns = 4; CellSize = 1; }
+    public int Columns { get; set; }
+    public double CellSize { get; set; }
+  }
+
+  // keeps the positions the elements have on the map: nothing to set
+  public class SchematicGeographicLayoutClass : SchematicAlgorithmClass
+  {
+    public SchematicGeographicLayoutClass() : base("Geographic") { }
+  }
+
+  #endregion
+
+  #region rule types
+
+  public abstract class SchematicRuleClass : ISchematicRule, ISchematicRuleDesign
+  {
+    internal string RuleClassID;
+
+    protected SchematicRuleClass(string name, string description) { Name = name; Description = description; }
+
+    [Browsable(false)] public string Name { get; private set; }
+    [Browsable(false)] public string Description { get; private set; }
+    [Browsable(false)] public UID ClassID { get { return SchematicClasses.NewUID(RuleClassID); } }
+
+    // the diagram class the rule belongs to or is edited for; Detach forgets it
+    [Browsable(false)] public ISchematicDiagramClass SchematicDiagramClass { get; set; }
+    public void Detach() { SchematicDiagramClass = null; }
+  }
+
+  public class SchematicNodeRemovalRuleClass : SchematicRuleClass
+  {
+    public SchematicNodeRemovalRuleClass() : base("Node Removal", "Removes the nodes of an element class from the diagrams it builds.") { ReconnectLinks = true; }
+    public string ElementClassName { get; set; }
+    public bool ReconnectLinks { get; set; }
+  }
+
+  public class SchematicLinkMergeRuleClass : SchematicRuleClass
+  {
+    public SchematicLinkMergeRuleClass() : base("Link Merge", "Merges two links that meet at a node no other link reaches.") { }
+    public string LinkClassName { get; set; }
+  }
+
+  // nothing to set
+  public class SchematicIsolatedNodeRemovalRuleClass : SchematicRuleClass
+  {
+    public SchematicIsolatedNodeRemovalRuleClass() : base("Isolated Node Removal", "Removes the nodes that no link reaches.") { }
+  }
+
+  // applies to diagram classes built from a network dataset only
+  public class SchematicNetworkExpansionRuleClass : SchematicRuleClass, ISchematicRuleFilter
+  {
+    public SchematicNetworkExpansionRuleClass() : base("Network Expansion", "Adds the network elements next to the diagram's elements, up to a number of steps.") { Steps = 1; }
+    public int Steps { get; set; }
+
+    public bool CanApply(ISchematicBuilder Builder)
+    {
+      ISchematicBuilderDescription description = Builder as ISchematicBuilderDescription;
+      return description != null && string.Equals(ClassRegistry.Normalize(description.ClassID.Value as string), SchematicClasses.NetworkDatasetBuilderID);
+    }
   }
 
   #endregion

@@ -4,20 +4,61 @@
  * EditAlgorithmProperties; SchematicDatasetEditorDialog.cs: ImportLayersDialog).
  * Built as libSchematicUILib.so and mapped by the dllmap in src/App.config.
  * Mono passes the [MarshalAs(UnmanagedType.Interface)] objects as pointers.
- * The host dialogs are plain: there is nothing to edit or import here, so each
- * answers false (BOOL 0) and changes nothing.
+ * The host dialogs are plain: the algorithm dialogs ask the algorithm itself,
+ * through its interface pointer, for the stand-in interface
+ * ISchematicAlgorithmPropertyPage (stubs/ESRI.ArcGIS.Schematic.cs), whose
+ * property sheet answers; there are no map layers to import.
  */
+#include <stddef.h>
 
-/* CanEditAlgorithmProperties(algorithm): no property page for any algorithm. */
-int CanEditAlgorithmProperties(void *algorithm)
+/* ISchematicAlgorithmPropertyPage: IUnknown, then CanEditProperties() and
+   EditProperties(BSTR title), each answering 1 or 0 */
+typedef struct { unsigned int d1; unsigned short d2, d3; unsigned char d4[8]; } IID;
+static const IID IID_ISchematicAlgorithmPropertyPage =
+    { 0x45D241D1, 0x5292, 0x419E, { 0x9F, 0x35, 0xA1, 0x58, 0x91, 0x0E, 0x5B, 0x64 } };
+typedef struct PropertyPageVtbl {
+    long (*QueryInterface)(void *self, const IID *iid, void **object);
+    unsigned long (*AddRef)(void *self);
+    unsigned long (*Release)(void *self);
+    int (*CanEditProperties)(void *self);
+    int (*EditProperties)(void *self, void *title);
+} PropertyPageVtbl;
+typedef struct { PropertyPageVtbl *vtbl; } PropertyPage;
+
+/* the algorithm's property page; NULL when it has none */
+static PropertyPage *GetPropertyPage(void *algorithm)
 {
-    return 0;
+    void *page = NULL;
+    if (algorithm == NULL)
+        return NULL;
+    if (((PropertyPage *)algorithm)->vtbl->QueryInterface(algorithm, &IID_ISchematicAlgorithmPropertyPage, &page) != 0)
+        return NULL;
+    return (PropertyPage *)page;
 }
 
-/* EditAlgorithmProperties(algorithm, title, hWnd): nothing edited. */
+/* CanEditAlgorithmProperties(algorithm): true when it has something to edit. */
+int CanEditAlgorithmProperties(void *algorithm)
+{
+    PropertyPage *page = GetPropertyPage(algorithm);
+    int result;
+    if (page == NULL)
+        return 0;
+    result = page->vtbl->CanEditProperties(page);
+    page->vtbl->Release(page);
+    return result;
+}
+
+/* EditAlgorithmProperties(algorithm, title, hWnd): true when it was edited
+   (OK); the property sheet is not parented to hWnd. */
 int EditAlgorithmProperties(void *algorithm, void *title, void *hWnd)
 {
-    return 0;
+    PropertyPage *page = GetPropertyPage(algorithm);
+    int result;
+    if (page == NULL)
+        return 0;
+    result = page->vtbl->EditProperties(page, title);
+    page->vtbl->Release(page);
+    return result;
 }
 
 /* ImportLayersDialog(hWnd, diagramClass): there are no map layers to import. */
