@@ -5,6 +5,7 @@ set -uo pipefail
 cd "$(dirname "$0")"
 dotnet build Projects.sln -c Debug -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
 out=tests/SchematicDatasetEditor.Tests/bin/Debug/net48
+sh stubs/native/build.sh "$out" || { echo "0 passed, 1 failed"; exit 1; }
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 rm -f "$out/results.xml"
 xvfb-run -a mono "$runner" "$out/SchematicDatasetEditor.Tests.dll" -noshadow -parallel none -xml "$out/results.xml"
