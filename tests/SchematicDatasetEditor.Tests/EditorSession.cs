@@ -35,6 +35,9 @@ namespace SchematicDatasetEditor.Tests
         /// <summary>Shows the main window and opens the dataset by its path, as the command line does.</summary>
         public EditorSession Open(params DialogResult[] answers)
         {
+            // each test starts from the default settings; under Mono, Reset only works once a value has been read
+            GC.KeepAlive(Properties.Settings.Default.ShowProjectTree);
+            Properties.Settings.Default.Reset();
             Dialog = new SchematicDatasetEditorDialog(new SplashScreen());
             // the test runner's own command line is taken for a dataset path: its error message is answered
             Answer(() => { Dialog.Show(); Application.DoEvents(); }, DialogResult.OK);

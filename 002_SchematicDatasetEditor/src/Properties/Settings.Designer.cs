@@ -156,7 +156,7 @@ namespace SchematicDatasetEditor.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("260")]
+        [global::System.Configuration.DefaultSettingValueAttribute("380")]
         public int SplitterDistance_ProjectView {
             get {
                 return ((int)(this["SplitterDistance_ProjectView"]));
@@ -240,7 +240,7 @@ namespace SchematicDatasetEditor.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("960, 680")]
+        [global::System.Configuration.DefaultSettingValueAttribute("1100, 720")]
         public global::System.Drawing.Size DatasetEditorWindowSize {
             get {
                 return ((global::System.Drawing.Size)(this["DatasetEditorWindowSize"]));
