@@ -9,3 +9,31 @@ namespace ESRI.ArcGIS.Carto
     string Name { get; set; }
   }
 }
+
+// Used by the map-center add-in: the map, the active view and the JSON converter it creates.
+// Declarations with plain bodies.
+namespace ESRI.ArcGIS.Carto
+{
+  public interface IMap
+  {
+  }
+
+  public interface IActiveView
+  {
+    IMap FocusMap { get; }
+  }
+
+  public interface IFeatureRenderer
+  {
+  }
+
+  public interface IMapDocument
+  {
+  }
+
+  // The host's converter between JSON and map objects; the add-in reaches it through its own
+  // interface declaration.
+  public class JSONConverterCartoClass
+  {
+  }
+}

@@ -100,3 +100,13 @@ namespace ESRI.ArcGIS.Framework
     }
   }
 }
+
+// Used by the map-center add-in: the host application it receives as its hook.
+namespace ESRI.ArcGIS.Framework
+{
+  public interface IApplication
+  {
+    object Document { get; }
+    int hWnd { get; }
+  }
+}

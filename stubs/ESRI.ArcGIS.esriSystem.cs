@@ -334,3 +334,35 @@ namespace ESRI.ArcGIS.esriSystem
 
   #endregion
 }
+
+// Used by the map-center add-in: JSON objects and the proxy settings. Declarations with plain
+// bodies.
+namespace ESRI.ArcGIS.esriSystem
+{
+  public interface IJSONObject
+  {
+    void ParseString(string json);
+  }
+
+  // Holds the JSON text it was given.
+  public class JSONObjectClass : IJSONObject
+  {
+    private string _json;
+    public void ParseString(string json) { _json = json; }
+  }
+
+  public interface IJSONArray
+  {
+  }
+
+  // The host's proxy server settings. The stand-in has none configured, so reading leaves the
+  // proxy disabled.
+  public class ProxyServerInfoClass
+  {
+    public void ReadProxyServerInfo() { }
+    public bool Enabled { get; set; }
+    public string ProxyServer { get; set; }
+    public string UserName { get; set; }
+    public string Password { get; set; }
+  }
+}

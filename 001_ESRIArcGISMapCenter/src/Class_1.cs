@@ -11,7 +11,7 @@ namespace ESRI.ArcGIS.MapCenter
 
     public enum PortalAuthenticationScheme
     {
-        None = 0,
+        Builtin = 0,
         PKI = 1,
         IWA = 2,
     }

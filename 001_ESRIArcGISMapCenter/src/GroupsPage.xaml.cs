@@ -28,7 +28,7 @@ namespace ESRI.ArcGIS.MapCenter
       this._searchResult = (data as OnlineSearchGroupsResponse);
       this.Loaded += new RoutedEventHandler(GroupsPage_Loaded);
 
-      OnlineOrganization org = MapCenterEnvironment.OnlineSearch.Organization;
+      Organization org = MapCenterEnvironment.OnlineSearch.Organization;
       if ((org != null) && (org.PortalMode == PortalMode.MultiTenant) && (!String.IsNullOrEmpty(org.Name)))
       {
         this.LimitSearchCheckBox.Content = String.Format(Properties.Resources.OnlySearchOrgFormat, org.Name);

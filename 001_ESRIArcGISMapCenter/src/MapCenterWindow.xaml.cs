@@ -856,7 +856,7 @@ namespace ESRI.ArcGIS.MapCenter
 				if (rootNode == null)
 					return;
 
-				string xmlVersion = Utilities.GetAttributeValue(rootNode, "number");
+				string xmlVersion = Utilities.GetAttributeValue(rootNode, "number", "");
 				if (xmlVersion == "")
 					return;
 
@@ -867,7 +867,7 @@ namespace ESRI.ArcGIS.MapCenter
 				if (result != MessageBoxResult.Yes)
 					return;
 
-				string downloadUrl = Utilities.GetAttributeValue(rootNode, "download");
+				string downloadUrl = Utilities.GetAttributeValue(rootNode, "download", "");
 				if (downloadUrl == "")
 					return;
 

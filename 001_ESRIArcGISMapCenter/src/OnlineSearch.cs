@@ -22,7 +22,7 @@ using ESRI.ArcGIS.esriSystem;
 using System.IO;
 using System.Security.Cryptography.X509Certificates;
 using ESRI.ArcGIS.MapCenter.Properties;
-using ESRI.ArcGIS.MapCenter.Utilities;
+using ESRI.ArcGIS.MapCenter.WebExtensions;
 
 namespace ESRI.ArcGIS.MapCenter
 {
