@@ -365,6 +365,14 @@ namespace ESRI.ArcGIS.MapCenter
             dialog.ShowDialog();
         }
 
+        private void Details_Closed(object sender, RoutedEventArgs e)
+        {
+            // The group panel has hidden itself; its row shrinks to what is left in it and the
+            // splitter goes, so the item list takes the space.
+            this.Row0.Height = GridLength.Auto;
+            this.HSplitter.Visibility = Visibility.Collapsed;
+        }
+
         private void ItemDetailsControl_Closed(object sender, RoutedEventArgs e)
         {
             this.Row0.Height = this._saveListHeight;

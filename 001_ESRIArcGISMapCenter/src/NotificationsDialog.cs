@@ -259,6 +259,7 @@ namespace ESRI.ArcGIS.MapCenter
 
     private void OnCancelClick(object sender, RoutedEventArgs e)
     {
+      Close();
     }
 
     private void DeleteButton_Click(object sender, RoutedEventArgs e)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
 namespace ESRI.ArcGIS.MapCenter
@@ -12,5 +13,13 @@ namespace ESRI.ArcGIS.MapCenter
         public string FullName { get; set; }
         public string Role { get; set; }
         public ObservableCollection<OnlineSearchGroupItem> Groups { get; set; }
+    }
+
+    /// <summary>
+    /// The users a user search found.
+    /// </summary>
+    public class OnlineUserSearchResponse
+    {
+        public List<OnlineFindUserResponse> Results { get; set; }
     }
 }

@@ -30,6 +30,8 @@ namespace ESRI.ArcGIS.MapCenter
             ItemType = userItem.ItemType;
             Guid = userItem.Guid;
             Owner = userItem.Owner;
+            Snippet = userItem.Snippet;
+            Description = userItem.Description;
             Access = userItem.Access;
             Tags = userItem.Tags;
             NumComments = userItem.NumComments;
@@ -45,6 +47,8 @@ namespace ESRI.ArcGIS.MapCenter
         public string ItemType { get; set; }
         public string Guid { get; set; }
         public string Owner { get; set; }
+        public string Snippet { get; set; }
+        public string Description { get; set; }
         public string Access { get; set; }
         public List<string> Tags { get; set; }
         public long Modified { get; set; }
