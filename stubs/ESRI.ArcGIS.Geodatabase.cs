@@ -1,5 +1,6 @@
 // Stand-in for the GIS host's geodatabase library (namespace ESRI.ArcGIS.Geodatabase):
-// only the types and members the editor calls. A geodatabase is a folder named *.gdb.
+// only the types and members the editor calls. A geodatabase is a folder named *.gdb; its
+// tables and feature classes are plain <Name>.csv files in it (see FileGdbTable).
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -275,7 +276,7 @@ namespace ESRI.ArcGIS.Geodatabase
   }
 
   // A file geodatabase: a folder whose name ends in .gdb. Its connection property DATABASE
-  // is the folder. The tables and feature classes it lists are the resolvers' answers.
+  // is the folder. It lists its table files (FileGdbTable) and what the sources below add.
   public class FileGdbWorkspace : IWorkspace, IDataset, ISQLSyntax, IWorkspaceProperties
   {
     // Other parts of the stand-in add what a folder holds: (workspace, type) -> names / datasets.
@@ -302,7 +303,7 @@ namespace ESRI.ArcGIS.Geodatabase
 
     public IEnumDatasetName get_DatasetNames(esriDatasetType DatasetType)
     {
-      List<IDatasetName> names = new List<IDatasetName>();
+      List<IDatasetName> names = new List<IDatasetName>(FileGdbTable.List(PathName).FindAll(t => t.Type == DatasetType));
       foreach (Func<FileGdbWorkspace, esriDatasetType, IEnumerable<IDatasetName>> source in DatasetNameSources)
         names.AddRange(source(this, DatasetType));
       return new EnumDatasetNameClass(names);
@@ -310,7 +311,7 @@ namespace ESRI.ArcGIS.Geodatabase
 
     public IEnumDataset get_Datasets(esriDatasetType DatasetType)
     {
-      List<IDataset> datasets = new List<IDataset>();
+      List<IDataset> datasets = new List<IDataset>(FileGdbTable.List(PathName).FindAll(t => t.Type == DatasetType));
       foreach (Func<FileGdbWorkspace, esriDatasetType, IEnumerable<IDataset>> source in DatasetSources)
         datasets.AddRange(source(this, DatasetType));
       return new EnumDatasetClass(datasets);
@@ -353,5 +354,153 @@ namespace ESRI.ArcGIS.Geodatabase
         return properties;
       }
     }
+  }
+}
+
+namespace ESRI.ArcGIS.Geodatabase
+{
+  using System.Data;
+  using System.Globalization;
+  using System.IO;
+  using System.Linq;
+
+  // Table files. A table of a .gdb folder is a file <Name>.csv in it. Its first line names the
+  // fields, separated by commas, each as "name" or "name:type" with type string (the default),
+  // int, double or date (yyyy-MM-dd). A feature class is a table that names one field with its
+  // geometry type instead: point, multipoint, polyline or polygon (e.g. "SHAPE:polyline"); that
+  // field's values are kept as text. Each further line is a row; an empty value is null, and a
+  // value holding a comma or a quote is written in double quotes ("" for a quote). The object
+  // class ID of a table is its 1-based position among the folder's .csv files sorted by name.
+  public class FileGdbTable : IDataset, IDatasetName, IName, ITable, IObjectClass, IObjectClassName
+  {
+    private static readonly Dictionary<string, esriFieldType> FieldTypes = new Dictionary<string, esriFieldType>(StringComparer.OrdinalIgnoreCase)
+    {
+      { "string", esriFieldType.esriFieldTypeString }, { "int", esriFieldType.esriFieldTypeInteger },
+      { "double", esriFieldType.esriFieldTypeDouble }, { "date", esriFieldType.esriFieldTypeDate },
+    };
+    private static readonly Dictionary<string, esriGeometryType> GeometryTypes = new Dictionary<string, esriGeometryType>(StringComparer.OrdinalIgnoreCase)
+    {
+      { "point", esriGeometryType.esriGeometryPoint }, { "multipoint", esriGeometryType.esriGeometryMultipoint },
+      { "polyline", esriGeometryType.esriGeometryPolyline }, { "polygon", esriGeometryType.esriGeometryPolygon },
+    };
+
+    protected readonly List<IField> FieldList = new List<IField>();
+
+    protected FileGdbTable(string path, int objectClassID, string[] header)
+    {
+      FilePath = path;
+      ObjectClassID = objectClassID;
+      foreach (string column in header)
+      {
+        string[] parts = column.Split(':');
+        IFieldEdit field = new FieldClass();
+        field.Name_2 = parts[0].Trim();
+        field.IsNullable_2 = true;
+        string typeName = (parts.Length > 1) ? parts[1].Trim() : "string";
+        esriFieldType fieldType;
+        esriGeometryType geometryType;
+        if (FieldTypes.TryGetValue(typeName, out fieldType)) field.Type_2 = fieldType;
+        else if (GeometryTypes.TryGetValue(typeName, out geometryType))
+        {
+          IGeometryDefEdit geometryDef = new GeometryDefClass();
+          geometryDef.GeometryType = geometryType;
+          field.Type_2 = esriFieldType.esriFieldTypeGeometry;
+          field.GeometryDef_2 = (IGeometryDef)geometryDef;
+        }
+        else throw new FormatException(path + ": unknown field type " + typeName + ".");
+        FieldList.Add(field);
+      }
+    }
+
+    // the tables of a folder, in name order; a table that names a geometry type is a feature class
+    public static List<FileGdbTable> List(string folder)
+    {
+      List<FileGdbTable> tables = new List<FileGdbTable>();
+      if (!Directory.Exists(folder)) return tables;
+      foreach (string path in Directory.GetFiles(folder, "*.csv").OrderBy(p => p, StringComparer.OrdinalIgnoreCase))
+      {
+        string[] header = SplitLine(File.ReadLines(path).FirstOrDefault() ?? string.Empty);
+        bool isFeatureClass = header.Any(c => c.Contains(':') && GeometryTypes.ContainsKey(c.Substring(c.IndexOf(':') + 1).Trim()));
+        tables.Add(isFeatureClass ? new FileGdbFeatureClass(path, tables.Count + 1, header) : new FileGdbTable(path, tables.Count + 1, header));
+      }
+      return tables;
+    }
+
+    // the table of that name in the folder (ignoring case), or null
+    public static FileGdbTable Find(string folder, string name)
+    {
+      return List(folder).FirstOrDefault(t => t.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
+    }
+
+    public string FilePath { get; private set; }
+    public string Name { get { return Path.GetFileNameWithoutExtension(FilePath); } }
+    public virtual esriDatasetType Type { get { return esriDatasetType.esriDTTable; } }
+    public IName FullName { get { return this; } }
+    public object Open() { return Find(Path.GetDirectoryName(FilePath), Name); }
+    public IFields Fields { get { return new ESRI.ArcGIS.Schematic.FieldsClass(FieldList); } }
+    public string AliasName { get { return Name; } }
+    public int ObjectClassID { get; private set; }
+    public int RowCount(IQueryFilter QueryFilter) { return Read().Rows.Count; }
+
+    // the rows, in a DataTable whose columns have the fields' names and types
+    public DataTable Read()
+    {
+      DataTable table = new DataTable(Name) { Locale = CultureInfo.InvariantCulture };
+      foreach (IField field in FieldList)
+      {
+        Type type = typeof(string);
+        if (field.Type == esriFieldType.esriFieldTypeInteger) type = typeof(int);
+        else if (field.Type == esriFieldType.esriFieldTypeDouble) type = typeof(double);
+        else if (field.Type == esriFieldType.esriFieldTypeDate) type = typeof(DateTime);
+        table.Columns.Add(field.Name, type);
+      }
+      int lineNumber = 1;
+      foreach (string line in File.ReadLines(FilePath).Skip(1))
+      {
+        ++lineNumber;
+        if (line.Trim().Length == 0) continue;
+        string[] values = SplitLine(line);
+        if (values.Length > FieldList.Count) throw new FormatException(FilePath + ", line " + lineNumber + ": more values than fields.");
+        DataRow row = table.NewRow();
+        for (int i = 0; i < values.Length; i++)
+        {
+          if (values[i].Length == 0) continue;
+          Type type = table.Columns[i].DataType;
+          row[i] = (type == typeof(string)) ? values[i] : Convert.ChangeType(values[i], type, CultureInfo.InvariantCulture);
+        }
+        table.Rows.Add(row);
+      }
+      return table;
+    }
+
+    // one line of comma-separated values; "..." quotes a value, "" in it is a quote
+    private static string[] SplitLine(string line)
+    {
+      List<string> values = new List<string>();
+      StringBuilder value = new StringBuilder();
+      bool quoted = false;
+      for (int i = 0; i < line.Length; i++)
+      {
+        char c = line[i];
+        if (quoted && c == '"' && i + 1 < line.Length && line[i + 1] == '"') { value.Append('"'); i++; }
+        else if (c == '"') quoted = !quoted;
+        else if (c == ',' && !quoted) { values.Add(value.ToString()); value.Clear(); }
+        else value.Append(c);
+      }
+      values.Add(value.ToString());
+      return values.ToArray();
+    }
+  }
+
+  public class FileGdbFeatureClass : FileGdbTable, IFeatureClass, IFeatureClassName
+  {
+    internal FileGdbFeatureClass(string path, int objectClassID, string[] header) : base(path, objectClassID, header) { }
+
+    private IField ShapeField { get { return FieldList.First(f => f.Type == esriFieldType.esriFieldTypeGeometry); } }
+    public override esriDatasetType Type { get { return esriDatasetType.esriDTFeatureClass; } }
+    public esriGeometryType ShapeType { get { return ShapeField.GeometryDef.GeometryType; } }
+    public esriFeatureType FeatureType { get { return esriFeatureType.esriFTSimple; } }
+    public string ShapeFieldName { get { return ShapeField.Name; } }
+    public int FindField(string Name) { return FieldList.FindIndex(f => f.Name.Equals(Name, StringComparison.OrdinalIgnoreCase)); }
   }
 }

@@ -1736,12 +1736,12 @@ namespace ESRI.ArcGIS.Schematic
 
     public ISchematicRecordset CreateSchematicRecordsetFromQuery(string Query)
     {
-      throw new NotSupportedException("Recordsets are not available in the stand-in.");
+      return new SchematicRecordsetClass(((IWorkspace)Object).PathName, Query);
     }
 
     public ISchematicRecordset CreateSchematicRecordsetFromTable(string TableName)
     {
-      throw new NotSupportedException("Recordsets are not available in the stand-in.");
+      return new SchematicRecordsetClass(((IWorkspace)Object).PathName, "SELECT * FROM " + TableName);
     }
   }
 
@@ -2284,4 +2284,109 @@ namespace ESRI.ArcGIS.Schematic
   }
 
   #endregion
+}
+
+namespace ESRI.ArcGIS.Schematic
+{
+  using System.Data;
+  using System.Globalization;
+  using System.Linq;
+  using System.Text;
+  using System.Text.RegularExpressions;
+
+  // A recordset over the rows of a table file (FileGdbTable) of a data source's folder. Its query
+  // reads "SELECT <fields or *> FROM <table> [WHERE <condition>]", the condition written as for
+  // DataTable.Select; each '?' in the condition is a parameter, replaced by its value (quoted
+  // when the parameter is textual, else a number) before the rows are selected.
+  public class SchematicRecordsetClass : ISchematicRecordset, ISchematicRecordsetDesign
+  {
+    private static readonly Regex SelectPattern = new Regex(@"^\s*SELECT\s+(?<fields>.+?)\s+FROM\s+(?<table>[^\s,]+)(\s+WHERE\s+(?<where>.+?))?\s*$",
+      RegexOptions.IgnoreCase | RegexOptions.Singleline);
+    private readonly string _folder;
+    private List<IField> _fields;
+    private List<QueryParameter> _parameters;
+    private DataTable _rows;
+    private string _where;
+    private DataRow[] _selected;
+    private int _position;
+
+    internal SchematicRecordsetClass(string folder, string query)
+    {
+      _folder = folder;
+      Alter(query, null);
+    }
+
+    public string QueryString { get; private set; }
+    public IFields Fields { get { return new FieldsClass(_fields); } }
+    public IEnumSchematicQueryParameter SchematicQueryParameters { get { return QueryParameter.ToEnum(_parameters); } }
+
+    // Parameters given must be as many as the '?' in the condition; without them each '?' is
+    // a parameter without a name. A query without parameters selects its rows at once.
+    public void Alter(string Query, IEnumSchematicQueryParameter Parameters)
+    {
+      Match match = SelectPattern.Match(Query ?? string.Empty);
+      if (!match.Success) throw new ArgumentException("The query must read SELECT <fields> FROM <table> [WHERE <condition>]: " + Query);
+      string tableName = match.Groups["table"].Value;
+      FileGdbTable table = FileGdbTable.Find(_folder, tableName);
+      if (table == null) throw new ArgumentException("There is no table " + tableName + " in " + _folder + ".");
+      List<IField> tableFields = new List<IField>();
+      IFields fields = table.Fields;
+      for (int i = 0; i < fields.FieldCount; i++) tableFields.Add(fields.get_Field(i));
+      List<IField> selectedFields = new List<IField>();
+      foreach (string fieldName in match.Groups["fields"].Value.Split(',').Select(f => f.Trim()))
+      {
+        if (fieldName == "*") { selectedFields.AddRange(tableFields); continue; }
+        IField field = tableFields.FirstOrDefault(f => f.Name.Equals(fieldName, StringComparison.OrdinalIgnoreCase));
+        if (field == null) throw new ArgumentException("The table " + tableName + " has no field " + fieldName + ".");
+        selectedFields.Add(field);
+      }
+      string where = match.Groups["where"].Value;
+      int markers = where.Count(c => c == '?');
+      List<QueryParameter> parameters = (Parameters != null) ? QueryParameter.FromEnum(Parameters)
+        : Enumerable.Range(0, markers).Select(i => new QueryParameter { Name = string.Empty }).ToList();
+      if (parameters.Count != markers) throw new ArgumentException("The query has " + markers + " parameters, not " + parameters.Count + ".");
+
+      QueryString = Query;
+      _fields = selectedFields;
+      _parameters = parameters;
+      _rows = table.Read();
+      _where = where;
+      _selected = (markers == 0) ? _rows.Select(where) : null;
+      _position = 0;
+    }
+
+    public void SetParameterValues(ref object[] Values)
+    {
+      if (Values == null || Values.Length != _parameters.Count)
+        throw new ArgumentException("The query has " + _parameters.Count + " parameters, not " + ((Values != null) ? Values.Length : 0) + " values.");
+      StringBuilder where = new StringBuilder();
+      int next = 0;
+      foreach (char c in _where)
+      {
+        if (c != '?') { where.Append(c); continue; }
+        string value = Convert.ToString(Values[next], CultureInfo.InvariantCulture) ?? string.Empty;
+        double number;
+        if (_parameters[next].Textual) where.Append("'").Append(value.Replace("'", "''")).Append("'");
+        else if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out number)) where.Append(number.ToString("R", CultureInfo.InvariantCulture));
+        else throw new FormatException("The value " + value + " of parameter " + (next + 1) + " is not a number.");
+        next++;
+      }
+      _selected = _rows.Select(where.ToString());
+      _position = 0;
+    }
+
+    public void MoveFirst() { _position = 0; }
+    public void MoveNext() { _position++; }
+    public bool IsEOF { get { return _position >= Selected.Length; } }
+    public object get_RecordValue(string Name) { return Selected[_position][Name]; }
+
+    private DataRow[] Selected
+    {
+      get
+      {
+        if (_selected == null) throw new InvalidOperationException("The query's parameters have no values.");
+        return _selected;
+      }
+    }
+  }
 }
