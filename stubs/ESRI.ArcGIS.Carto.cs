@@ -8,6 +8,13 @@ namespace ESRI.ArcGIS.Carto
   {
     string Name { get; set; }
   }
+
+  // The layer of a layer file "data=<feature class path>" (see GxLayer): a feature layer, not schematic.
+  public class FeatureLayerClass : ILayer
+  {
+    public string Name { get; set; }
+    public string FeatureClassPath { get; set; }
+  }
 }
 
 // Used by the map-center add-in: the map, the active view and the JSON converter it creates.

@@ -280,8 +280,8 @@ namespace ESRI.ArcGIS.Geodatabase
   public class FileGdbWorkspace : IWorkspace, IDataset, ISQLSyntax, IWorkspaceProperties
   {
     // Other parts of the stand-in add what a folder holds: (workspace, type) -> names / datasets.
-    public static readonly List<Func<FileGdbWorkspace, esriDatasetType, IEnumerable<IDatasetName>>> DatasetNameSources = new List<Func<FileGdbWorkspace, esriDatasetType, IEnumerable<IDatasetName>>>();
-    public static readonly List<Func<FileGdbWorkspace, esriDatasetType, IEnumerable<IDataset>>> DatasetSources = new List<Func<FileGdbWorkspace, esriDatasetType, IEnumerable<IDataset>>>();
+    public static readonly List<Func<FileGdbWorkspace, esriDatasetType, IEnumerable<IDatasetName>>> DatasetNameSources = new List<Func<FileGdbWorkspace, esriDatasetType, IEnumerable<IDatasetName>>> { FileGdbFeatureDataset.ListOfType };
+    public static readonly List<Func<FileGdbWorkspace, esriDatasetType, IEnumerable<IDataset>>> DatasetSources = new List<Func<FileGdbWorkspace, esriDatasetType, IEnumerable<IDataset>>> { FileGdbFeatureDataset.ListOfType };
 
     public FileGdbWorkspace(string path) { PathName = Path.GetFullPath(path); }
 
@@ -344,11 +344,14 @@ namespace ESRI.ArcGIS.Geodatabase
     public FileGdbWorkspaceName(string path) { PathName = Path.GetFullPath(path); }
     public string PathName { get; private set; }
     public object Open() { return new FileGdbWorkspace(PathName); }
+    // the properties of the connection it was named by, if any
+    internal IPropertySet Properties;
 
     public IPropertySet ConnectionProperties
     {
       get
       {
+        if (Properties != null) return Properties;
         IPropertySet properties = new PropertySetClass();
         properties.SetProperty("DATABASE", PathName);
         return properties;
@@ -413,7 +416,8 @@ namespace ESRI.ArcGIS.Geodatabase
     }
 
     // the tables of a folder, in name order; a table that names a geometry type is a feature class
-    public static List<FileGdbTable> List(string folder)
+    // (firstID: the object class ID of the first, for the feature classes of a feature dataset)
+    public static List<FileGdbTable> List(string folder, int firstID = 1)
     {
       List<FileGdbTable> tables = new List<FileGdbTable>();
       if (!Directory.Exists(folder)) return tables;
@@ -421,7 +425,7 @@ namespace ESRI.ArcGIS.Geodatabase
       {
         string[] header = SplitLine(File.ReadLines(path).FirstOrDefault() ?? string.Empty);
         bool isFeatureClass = header.Any(c => c.Contains(':') && GeometryTypes.ContainsKey(c.Substring(c.IndexOf(':') + 1).Trim()));
-        tables.Add(isFeatureClass ? new FileGdbFeatureClass(path, tables.Count + 1, header) : new FileGdbTable(path, tables.Count + 1, header));
+        tables.Add(isFeatureClass ? new FileGdbFeatureClass(path, tables.Count + firstID, header) : new FileGdbTable(path, tables.Count + firstID, header));
       }
       return tables;
     }
@@ -441,6 +445,10 @@ namespace ESRI.ArcGIS.Geodatabase
     public string AliasName { get { return Name; } }
     public int ObjectClassID { get; private set; }
     public int RowCount(IQueryFilter QueryFilter) { return Read().Rows.Count; }
+
+    // two objects of the same table file are the same table
+    public override bool Equals(object obj) { FileGdbTable other = obj as FileGdbTable; return other != null && string.Equals(other.FilePath, FilePath, StringComparison.OrdinalIgnoreCase); }
+    public override int GetHashCode() { return FilePath.ToLowerInvariant().GetHashCode(); }
 
     // the rows, in a DataTable whose columns have the fields' names and types
     public DataTable Read()
@@ -502,5 +510,92 @@ namespace ESRI.ArcGIS.Geodatabase
     public esriFeatureType FeatureType { get { return esriFeatureType.esriFTSimple; } }
     public string ShapeFieldName { get { return ShapeField.Name; } }
     public int FindField(string Name) { return FieldList.FindIndex(f => f.Name.Equals(Name, StringComparison.OrdinalIgnoreCase)); }
+  }
+}
+
+namespace ESRI.ArcGIS.Geodatabase
+{
+  using System.IO;
+  using System.Linq;
+
+  // Feature datasets and geometric networks. A feature dataset is a subfolder of a .gdb folder;
+  // its feature classes are table files in it (FileGdbTable), numbered after the tables of the
+  // .gdb folder and of the feature datasets before it in name order. A geometric network is a
+  // file <Name>.gn beside its feature classes (in a feature dataset or the .gdb folder) naming
+  // one of them a line.
+  public class FileGdbFeatureDataset : IDataset, IDatasetName, IName, IFeatureDataset, IFeatureDatasetName
+  {
+    public FileGdbFeatureDataset(string folder) { FolderPath = Path.GetFullPath(folder); }
+
+    public string FolderPath { get; private set; }
+    public string Name { get { return Path.GetFileName(FolderPath); } }
+    public esriDatasetType Type { get { return esriDatasetType.esriDTFeatureDataset; } }
+    public IName FullName { get { return this; } }
+    public object Open() { return new FileGdbFeatureDataset(FolderPath); }
+    public IEnumDataset Subsets { get { return new EnumDatasetClass(ClassesIn(FolderPath)); } }
+    public IEnumDatasetName FeatureClassNames { get { return new EnumDatasetNameClass(ClassesIn(FolderPath)); } }
+
+    // the feature datasets of a workspace, when they are asked for
+    internal static IEnumerable<FileGdbFeatureDataset> ListOfType(FileGdbWorkspace workspace, esriDatasetType type)
+    {
+      if (type != esriDatasetType.esriDTFeatureDataset || !Directory.Exists(workspace.PathName)) return new FileGdbFeatureDataset[0];
+      return Directory.GetDirectories(workspace.PathName).OrderBy(p => p, StringComparer.OrdinalIgnoreCase).Select(p => new FileGdbFeatureDataset(p));
+    }
+
+    // the tables of a .gdb folder and the feature classes of its feature datasets
+    public static List<FileGdbTable> AllTables(string geodatabase)
+    {
+      List<FileGdbTable> tables = FileGdbTable.List(geodatabase);
+      foreach (FileGdbFeatureDataset featureDataset in ListOfType(new FileGdbWorkspace(geodatabase), esriDatasetType.esriDTFeatureDataset))
+        tables.AddRange(FileGdbTable.List(featureDataset.FolderPath, tables.Count + 1).Where(t => t.Type == esriDatasetType.esriDTFeatureClass));
+      return tables;
+    }
+
+    // the tables of a .gdb folder or feature classes of a feature dataset
+    internal static List<FileGdbTable> ClassesIn(string folder)
+    {
+      string geodatabase = folder.EndsWith(".gdb", StringComparison.OrdinalIgnoreCase) ? folder : Path.GetDirectoryName(folder);
+      return AllTables(geodatabase).FindAll(t => string.Equals(Path.GetDirectoryName(t.FilePath), folder, StringComparison.OrdinalIgnoreCase));
+    }
+
+    // What a path in a .gdb folder names: a table file (also without .csv), a feature dataset
+    // folder, a geometric network file, or a table file of a feature dataset; else null.
+    public static IDataset Find(string path)
+    {
+      if (string.IsNullOrEmpty(path)) return null;
+      string full = Path.GetFullPath(path).TrimEnd('/', '\\');
+      string folder = Path.GetDirectoryName(full) ?? string.Empty;
+      bool inGeodatabase = folder.EndsWith(".gdb", StringComparison.OrdinalIgnoreCase);
+      if (!inGeodatabase && !(Path.GetDirectoryName(folder) ?? string.Empty).EndsWith(".gdb", StringComparison.OrdinalIgnoreCase)) return null;
+      if (Directory.Exists(full)) return inGeodatabase ? new FileGdbFeatureDataset(full) : null;
+      if (full.EndsWith(".gn", StringComparison.OrdinalIgnoreCase)) return File.Exists(full) ? new FileGdbGeometricNetwork(full) : null;
+      string file = full.EndsWith(".csv", StringComparison.OrdinalIgnoreCase) ? full : full + ".csv";
+      return ClassesIn(folder).FirstOrDefault(t => string.Equals(t.FilePath, file, StringComparison.OrdinalIgnoreCase));
+    }
+  }
+
+  public class FileGdbGeometricNetwork : IDataset, IName, IFeatureClassContainer
+  {
+    private readonly List<IFeatureClass> _classes = new List<IFeatureClass>();
+
+    public FileGdbGeometricNetwork(string path)
+    {
+      FilePath = Path.GetFullPath(path);
+      List<FileGdbTable> tables = FileGdbFeatureDataset.ClassesIn(Path.GetDirectoryName(FilePath));
+      foreach (string line in File.ReadAllLines(FilePath).Select(l => l.Trim()).Where(l => l.Length > 0))
+      {
+        IFeatureClass featureClass = tables.FirstOrDefault(t => t.Name.Equals(line, StringComparison.OrdinalIgnoreCase)) as IFeatureClass;
+        if (featureClass == null) throw new FileNotFoundException(FilePath + ": no feature class " + line + " beside it.");
+        _classes.Add(featureClass);
+      }
+    }
+
+    public string FilePath { get; private set; }
+    public string Name { get { return Path.GetFileNameWithoutExtension(FilePath); } }
+    public esriDatasetType Type { get { return esriDatasetType.esriDTGeometricNetwork; } }
+    public IName FullName { get { return this; } }
+    public object Open() { return new FileGdbGeometricNetwork(FilePath); }
+    public int ClassCount { get { return _classes.Count; } }
+    public IFeatureClass get_Class(int Index) { return _classes[Index]; }
   }
 }

@@ -139,6 +139,7 @@ namespace ESRI.ArcGIS.Schematic
   {
     IEnumSchematicDataSource SchematicDataSources { get; }
     ISchematicDataSource GetSchematicDataSource(string Name);
+    ISchematicDataSource CreateSchematicDataSource(string Name, IPropertySet ConnectionProperties);
   }
 
   #endregion
@@ -268,6 +269,13 @@ namespace ESRI.ArcGIS.Schematic
     void Open();
     string Description { get; }
     object Object { get; }
+  }
+
+  // Reads and replaces a connection's properties: DATABASE names the geodatabase folder; SERVER, INSTANCE,
+  // USER and VERSION are kept as given; an empty value removes a property.
+  public interface ISchematicConnectionEdit
+  {
+    IPropertySet ConnectionProperties { get; set; }
   }
 
   public interface ISchematicGDBConnection
@@ -465,9 +473,11 @@ namespace ESRI.ArcGIS.Schematic
     public const string CATID_SchematicRules = "{A5005F0F-7FB8-40C1-84D9-22323E1225EE}";
     public const string CATID_SchematicAlgorithms = "{9443C4F2-4838-4FAB-999B-AE12ED2FE7D3}";
 
+    internal const string AssociatedFieldKindID = "7DE3A19D-32D0-41CD-B896-37CA3AFBD88A";
+
     internal static readonly Dictionary<string, Func<SchematicAttribute>> AttributeKinds = new Dictionary<string, Func<SchematicAttribute>>
     {
-      { "7DE3A19D-32D0-41CD-B896-37CA3AFBD88A", () => new SchematicAttributeAssociatedField() },
+      { AssociatedFieldKindID, () => new SchematicAttributeAssociatedField() },
       { "3AD9D8B8-0A1D-4F32-ABB5-54B848A46F85", () => new SchematicAttributeConstant() },
       { "13F10A91-6468-460D-B6DE-77A21A2AEB0E", () => new SchematicAttributeDynamic() },
       { "E1902BB0-6070-4EE2-995A-DB86FAC5EEB0", () => new SchematicAttributeField() },
@@ -537,6 +547,15 @@ namespace ESRI.ArcGIS.Schematic
   public class SchematicLayerClass : ISchematicLayer, ILayer
   {
     public string Name { get; set; }
+  }
+
+  // The layer of a layer file "schematic=<diagram class>" (see GxLayer); its template is a
+  // layer of the same name.
+  public class SchematicDiagramClassLayerClass : ISchematicDiagramClassLayer, ILayer
+  {
+    public string Name { get; set; }
+    public string DiagramClassName { get; set; }
+    public ISchematicLayer CloneAsTemplate { get { return new SchematicLayerClass { Name = Name }; } }
   }
 
   #endregion
@@ -1683,13 +1702,14 @@ namespace ESRI.ArcGIS.Schematic
       Owner = owner;
       ID = id;
       Name = name;
-      _connection = new SchematicGDBConnectionClass(path);
+      _connection = new SchematicGDBConnectionClass(path) { Changed = owner.RaiseChanged };
     }
 
     public string Name { get; private set; }
     public int ID { get; private set; }
     public string Path { get { return _connection.Path; } }
     public ISchematicConnection SchematicConnection { get { return _connection; } }
+    internal SchematicGDBConnectionClass Connection { get { return _connection; } }
 
     // the workspace, opened when needed
     public object Object
@@ -1745,9 +1765,12 @@ namespace ESRI.ArcGIS.Schematic
     }
   }
 
-  public class SchematicGDBConnectionClass : ISchematicConnection, ISchematicGDBConnection
+  public class SchematicGDBConnectionClass : ISchematicConnection, ISchematicGDBConnection, ISchematicConnectionEdit
   {
     private IWorkspace _workspace;
+    // the connection properties besides DATABASE (the Path)
+    internal readonly Dictionary<string, string> Properties = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+    internal Action Changed;
 
     internal SchematicGDBConnectionClass(string path)
     {
@@ -1759,7 +1782,31 @@ namespace ESRI.ArcGIS.Schematic
     public esriSchematicConnectionState State { get; private set; }
     public string Description { get { return Path; } }
     public object Object { get { return _workspace; } }
-    public IWorkspaceName WorkspaceName { get { return new FileGdbWorkspaceName(Path); } }
+    public IWorkspaceName WorkspaceName { get { return new FileGdbWorkspaceName(Path) { Properties = ConnectionProperties }; } }
+
+    public IPropertySet ConnectionProperties
+    {
+      get
+      {
+        IPropertySet properties = new PropertySetClass();
+        properties.SetProperty("DATABASE", Path);
+        foreach (KeyValuePair<string, string> property in Properties) properties.SetProperty(property.Key, property.Value);
+        return properties;
+      }
+      set
+      {
+        Properties.Clear();
+        foreach (KeyValuePair<string, object> property in ((PropertySetClass)value).Properties)
+        {
+          string text = (property.Value == null) ? string.Empty : property.Value.ToString().Trim();
+          if (string.Equals(property.Key, "DATABASE", StringComparison.OrdinalIgnoreCase)) Path = text;
+          else if (text.Length > 0) Properties[property.Key] = text;
+        }
+        _workspace = null;
+        State = esriSchematicConnectionState.esriSchematicConnectionStateUnknown;
+        if (Changed != null) Changed();
+      }
+    }
 
     public void Open()
     {
@@ -1852,6 +1899,8 @@ namespace ESRI.ArcGIS.Schematic
     internal SchematicDataSourceClass DefaultDataSource;
 
     public event ISchematicDatasetEvents_OnChangeDatasetEventHandler OnChangeDataset;
+
+    static SchematicDatasetClass() { ImportLayersDialogHost.Register(); }
 
     private SchematicDatasetClass(string path)
     {
@@ -2036,6 +2085,15 @@ namespace ESRI.ArcGIS.Schematic
       return dataSource;
     }
 
+    // A data source over the geodatabase folder named by DATABASE, keeping the other connection properties.
+    public ISchematicDataSource CreateSchematicDataSource(string Name, IPropertySet ConnectionProperties)
+    {
+      object database = ConnectionProperties.GetProperty("DATABASE");
+      SchematicDataSourceClass dataSource = (SchematicDataSourceClass)CreateSchematicDataSource(Name, (database == null) ? string.Empty : database.ToString());
+      dataSource.Connection.ConnectionProperties = ConnectionProperties;
+      return dataSource;
+    }
+
     // Stand-in only (diagrams are made by the host's builders): records a diagram of a class.
     public ISchematicDiagram CreateSchematicDiagram(string name, ISchematicDiagramClass diagramClass, ISchematicDataSource dataSource, string creator)
     {
@@ -2083,9 +2141,51 @@ namespace ESRI.ArcGIS.Schematic
       return new EnumDataSources(DataSources.Where(d => d.IsUnused()).Cast<ISchematicDataSource>());
     }
 
+    // Gets or makes the element class named after the object class (a table of a .gdb folder),
+    // associates it with the object class through the data source of that folder (made when
+    // there is none) and with the diagram class; CreateAttributes adds an attribute for each
+    // field of the object class (but its object ID, its shape and the names the element class
+    // has already) that takes the field's value.
     public void ImportObjectClass(IObjectClass ObjectClass, ISchematicDiagramClass DiagramClass, bool CreateAttributes, esriSchematicElementType Type)
     {
-      throw new NotSupportedException("Importing object classes is not available in the stand-in.");
+      FileGdbTable table = ObjectClass as FileGdbTable;
+      if (table == null) throw new ArgumentException("Only the tables of a geodatabase folder can be imported.");
+      SchematicDiagramClass diagramClass = ClassProxy.Unwrap<SchematicDiagramClass>(DiagramClass);
+      if (diagramClass == null || diagramClass.Owner != this || diagramClass.IsDeleted) throw new ArgumentException("The diagram class is not a class of this dataset.");
+
+      string geodatabase = Path.GetDirectoryName(table.FilePath);
+      if (!geodatabase.EndsWith(".gdb", StringComparison.OrdinalIgnoreCase)) geodatabase = Path.GetDirectoryName(geodatabase); // a feature dataset
+      SchematicDataSourceClass dataSource = DataSources.FirstOrDefault(d => string.Equals(Path.GetFullPath(d.Path), geodatabase, StringComparison.OrdinalIgnoreCase));
+      if (dataSource == null)
+      {
+        string name = Path.GetFileName(geodatabase);
+        for (int n = 2; FindDataSource(name) != null; n++) name = Path.GetFileName(geodatabase) + n;
+        dataSource = new SchematicDataSourceClass(this, NewID(), name, geodatabase);
+        DataSources.Add(dataSource);
+      }
+
+      SchematicElementClass elementClass = FindElementClass(table.Name);
+      if (elementClass == null)
+      {
+        elementClass = new SchematicElementClass(this, table.Name, Type);
+        ElementClasses.Add(elementClass);
+      }
+      elementClass.AlterAssociatedObjectClass(dataSource, table.ObjectClassID);
+      if (CreateAttributes)
+      {
+        IFields fields = table.Fields, own = elementClass.Fields;
+        for (int i = 0; i < fields.FieldCount; i++)
+        {
+          IField field = fields.get_Field(i);
+          bool taken = elementClass.FindAttribute(field.Name) != null;
+          for (int j = 0; j < own.FieldCount && !taken; j++) taken = string.Equals(own.get_Field(j).Name, field.Name, StringComparison.OrdinalIgnoreCase);
+          if (taken || field.Type == esriFieldType.esriFieldTypeOID || field.Type == esriFieldType.esriFieldTypeGeometry) continue;
+          ISchematicAttributeAssociatedField attribute = (ISchematicAttributeAssociatedField)elementClass.CreateSchematicAttribute(field.Name, SchematicClasses.NewUID(SchematicClasses.AssociatedFieldKindID));
+          attribute.AssociatedFieldName = field.Name;
+        }
+      }
+      diagramClass.AssociateSchematicElementClass((ISchematicElementClass)elementClass.Outer);
+      RaiseChanged();
     }
 
     #endregion
@@ -2101,7 +2201,8 @@ namespace ESRI.ArcGIS.Schematic
       foreach (SchematicDataSourceClass d in DataSources)
       {
         root.Add(new XElement("DataSource", new XAttribute("id", d.ID), new XAttribute("name", d.Name),
-          new XAttribute("path", d.Path), new XAttribute("default", d == DefaultDataSource)));
+          new XAttribute("path", d.Path), new XAttribute("default", d == DefaultDataSource),
+          d.Connection.Properties.Select(p => new XAttribute(p.Key.ToLowerInvariant(), p.Value))));
       }
       foreach (SchematicDiagramClass c in DiagramClasses) { XElement e = new XElement("DiagramClass"); c.Write(e); root.Add(e); }
       foreach (SchematicElementClass c in ElementClasses) { XElement e = new XElement("ElementClass"); c.Write(e); root.Add(e); }
@@ -2118,6 +2219,8 @@ namespace ESRI.ArcGIS.Schematic
       {
         SchematicDataSourceClass d = new SchematicDataSourceClass(this, (int)e.Attribute("id"), (string)e.Attribute("name"), (string)e.Attribute("path"));
         DataSources.Add(d);
+        foreach (string property in new[] { "SERVER", "INSTANCE", "USER", "VERSION" })
+          if (e.Attribute(property.ToLowerInvariant()) != null) d.Connection.Properties[property] = (string)e.Attribute(property.ToLowerInvariant());
         if ((bool)e.Attribute("default")) DefaultDataSource = d;
       }
       List<KeyValuePair<SchematicDiagramClass, XElement>> diagramClasses = new List<KeyValuePair<SchematicDiagramClass, XElement>>();
@@ -2284,6 +2387,67 @@ namespace ESRI.ArcGIS.Schematic
   }
 
   #endregion
+}
+
+// The host's import-layers dialog, which ImportLayersDialog of the native stand-in
+// (stubs/native/SchematicUILib.c) calls back: a plain browse for layer files; the feature class
+// of each chosen feature layer is imported into the diagram class, as a link class for lines and
+// a node class otherwise. Schematic layers are passed over.
+namespace ESRI.ArcGIS.Schematic
+{
+  using System.IO;
+  using System.Runtime.InteropServices;
+  using System.Windows.Forms;
+  using ESRI.ArcGIS.Catalog;
+  using ESRI.ArcGIS.CatalogUI;
+
+  internal static class ImportLayersDialogHost
+  {
+    private delegate bool ImportLayersDialog(IntPtr hWnd, [MarshalAs(UnmanagedType.Interface)] ISchematicDiagramClass diagramClass);
+    private static readonly ImportLayersDialog Dialog = Show;
+
+    [DllImport("SchematicUILib.dll")]
+    private static extern void SetImportLayersDialog(ImportLayersDialog dialog);
+
+    internal static void Register()
+    {
+      try { SetImportLayersDialog(Dialog); }
+      catch (DllNotFoundException) { } // without the native stand-in nothing calls the dialog
+    }
+
+    // true when a layer was imported
+    private static bool Show(IntPtr hWnd, ISchematicDiagramClass diagramClass)
+    {
+      bool imported = false;
+      try
+      {
+        IGxDialog dialog = new GxDialogClass();
+        dialog.Title = "Import layers";
+        dialog.AllowMultiSelect = true;
+        dialog.ObjectFilter = new GxFilterLayersClass();
+        IEnumGxObject selection;
+        if (!dialog.DoModalOpen(hWnd.ToInt32(), out selection)) return false;
+        selection.Reset();
+        for (IGxObject gxObject = selection.Next(); gxObject != null; gxObject = selection.Next())
+        {
+          FeatureLayerClass layer = ((IGxLayer)gxObject).Layer as FeatureLayerClass;
+          if (layer == null) continue;
+          IGxDataset data = GxCatalogClass.Resolve(layer.FeatureClassPath) as IGxDataset;
+          IFeatureClass featureClass = (data != null) ? data.Dataset as IFeatureClass : null;
+          if (featureClass == null) throw new FileNotFoundException("The layer " + layer.Name + " shows no feature class.");
+          bool isLink = featureClass.ShapeType == esriGeometryType.esriGeometryLine || featureClass.ShapeType == esriGeometryType.esriGeometryPolyline;
+          ((ISchematicDatasetImport)diagramClass.SchematicDataset).ImportObjectClass(featureClass, diagramClass, true,
+            isLink ? esriSchematicElementType.esriSchematicLinkType : esriSchematicElementType.esriSchematicNodeType);
+          imported = true;
+        }
+      }
+      catch (Exception ex)
+      {
+        MessageBox.Show(ex.Message, "Import layers", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+      }
+      return imported;
+    }
+  }
 }
 
 namespace ESRI.ArcGIS.Schematic

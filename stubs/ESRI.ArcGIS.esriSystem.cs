@@ -245,6 +245,7 @@ namespace ESRI.ArcGIS.esriSystem
     }
 
     public void SetProperty(string Name, object Value) { _properties[Name] = Value; }
+    internal IDictionary<string, object> Properties { get { return _properties; } }
   }
 
   public interface IName
