@@ -2217,7 +2217,9 @@ namespace ESRI.ArcGIS.Schematic
       _nextID = (int)root.Attribute("nextID");
       foreach (XElement e in root.Elements("DataSource"))
       {
-        SchematicDataSourceClass d = new SchematicDataSourceClass(this, (int)e.Attribute("id"), (string)e.Attribute("name"), (string)e.Attribute("path"));
+        // a relative path is taken from the dataset file's folder
+        string path = Path.Combine(Path.GetDirectoryName(_path), (string)e.Attribute("path"));
+        SchematicDataSourceClass d = new SchematicDataSourceClass(this, (int)e.Attribute("id"), (string)e.Attribute("name"), Path.GetFullPath(path));
         DataSources.Add(d);
         foreach (string property in new[] { "SERVER", "INSTANCE", "USER", "VERSION" })
           if (e.Attribute(property.ToLowerInvariant()) != null) d.Connection.Properties[property] = (string)e.Attribute(property.ToLowerInvariant());

@@ -16,13 +16,14 @@ namespace SchematicDatasetEditor.Tests
         }
 
         [Fact]
-        public void OpeningByPathFillsTheProjectView()
+        public void OpeningTheExampleByPathFillsTheProjectView()
         {
-            using (EditorSession session = new EditorSession(Build).Open())
+            using (EditorSession session = EditorSession.FromExample().Open())
             {
                 Assert.NotNull(session.Loader.SchematicDataset);
-                Assert.NotNull(session.Node("Network", "Feeders", "Stations"));
-                Assert.Null(session.Node("Network", "Feeders", "Loose"));
+                Assert.NotNull(session.Node("Network", "Feeders", "Stations", "Label"));
+                Assert.NotNull(session.Node("Network", "Feeders", "Lines"));
+                Assert.Null(session.Node("Network", "Feeders", "Switches"));
                 Assert.True(session.Dialog.projectToolStripButton_Save.Visible);
                 Assert.False(session.Dialog.projectToolStripButton_Save.Enabled);
                 // the diagram class was selected first and its property page shows it

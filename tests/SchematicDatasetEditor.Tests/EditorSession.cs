@@ -19,17 +19,29 @@ namespace SchematicDatasetEditor.Tests
         public SchematicDatasetEditorDialog Dialog;
         public readonly List<string> Answered = new List<string>();
 
-        public EditorSession(Action<SchematicDatasetClass> build = null)
+        /// <summary>A copy of the README's example geodatabase (002_SchematicDatasetEditor/example/net.gdb).</summary>
+        public static EditorSession FromExample()
+        {
+            return new EditorSession(null, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../002_SchematicDatasetEditor/example/net.gdb"));
+        }
+
+        public EditorSession(Action<SchematicDatasetClass> build = null, string example = null)
         {
             GeodatabasePath = Path.Combine(Path.GetTempPath(), "sde-tests", Guid.NewGuid().ToString("N"), "net.gdb");
             Directory.CreateDirectory(GeodatabasePath);
+            DatasetPath = Path.Combine(GeodatabasePath, "Network");
+            if (example != null)
+            {
+                foreach (string file in Directory.GetFiles(example))
+                    File.Copy(file, Path.Combine(GeodatabasePath, Path.GetFileName(file)));
+                return;
+            }
             SchematicDatasetClass dataset = SchematicDatasetClass.Create(GeodatabasePath, "Network");
             if (build != null)
             {
                 build(dataset);
                 dataset.Save(ESRI.ArcGIS.esriSystem.esriArcGISVersion.esriArcGISVersionCurrent, true);
             }
-            DatasetPath = Path.Combine(GeodatabasePath, "Network");
         }
 
         /// <summary>Shows the main window and opens the dataset by its path, as the command line does.</summary>
