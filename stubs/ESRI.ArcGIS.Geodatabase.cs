@@ -358,6 +358,15 @@ namespace ESRI.ArcGIS.Geodatabase
       }
     }
   }
+
+  // A file geodatabase opened by a connection that names a VERSION: it is versioned, and its connection
+  // properties are the connection's (SERVER, INSTANCE, USER, VERSION besides DATABASE).
+  public class VersionedFileGdbWorkspace : FileGdbWorkspace, IWorkspace, IVersionedWorkspace
+  {
+    private readonly IPropertySet _properties;
+    public VersionedFileGdbWorkspace(string path, IPropertySet properties) : base(path) { _properties = properties; }
+    IPropertySet IWorkspace.ConnectionProperties { get { return _properties; } }
+  }
 }
 
 namespace ESRI.ArcGIS.Geodatabase

@@ -853,7 +853,7 @@ namespace ESRI.ArcGIS.Schematic
     public abstract int RowCount(IQueryFilter QueryFilter);
     public string AliasName { get { return _name; } }
     public int ObjectClassID { get { return ID; } }
-    public IClass Class { get { return IsPersisted ? (IClass)Outer : null; } }
+    public virtual IClass Class { get { return IsPersisted ? (IClass)Outer : null; } }
 
     #region file
 
@@ -1327,6 +1327,16 @@ namespace ESRI.ArcGIS.Schematic
     public ISchematicDataSource AssociatedObjectClassDataSource { get { return _associatedDataSource; } }
     public int AssociatedObjectClassID { get { return _associatedObjectClassID; } }
 
+    // once associated, the associated object class: a table of its data source's geodatabase
+    public override IClass Class
+    {
+      get
+      {
+        if (_associatedDataSource == null) return base.Class;
+        return FileGdbFeatureDataset.AllTables(((IWorkspace)_associatedDataSource.Object).PathName).Find(t => t.ObjectClassID == _associatedObjectClassID);
+      }
+    }
+
     public void AlterAssociatedObjectClass(ISchematicDataSource DataSource, int ObjectClassID)
     {
       _associatedDataSource = Owner.OwnDataSource(DataSource);
@@ -1765,6 +1775,7 @@ namespace ESRI.ArcGIS.Schematic
     }
   }
 
+  // Closed until opened; opened with a VERSION property, its workspace is a versioned one.
   public class SchematicGDBConnectionClass : ISchematicConnection, ISchematicGDBConnection, ISchematicConnectionEdit
   {
     private IWorkspace _workspace;
@@ -1775,7 +1786,7 @@ namespace ESRI.ArcGIS.Schematic
     internal SchematicGDBConnectionClass(string path)
     {
       Path = path;
-      State = esriSchematicConnectionState.esriSchematicConnectionStateUnknown;
+      State = esriSchematicConnectionState.esriSchematicConnectionStateClosed;
     }
 
     public string Path { get; private set; }
@@ -1803,7 +1814,7 @@ namespace ESRI.ArcGIS.Schematic
           else if (text.Length > 0) Properties[property.Key] = text;
         }
         _workspace = null;
-        State = esriSchematicConnectionState.esriSchematicConnectionStateUnknown;
+        State = esriSchematicConnectionState.esriSchematicConnectionStateClosed;
         if (Changed != null) Changed();
       }
     }
@@ -1815,7 +1826,7 @@ namespace ESRI.ArcGIS.Schematic
         State = esriSchematicConnectionState.esriSchematicConnectionStateInvalid;
         throw new DirectoryNotFoundException("The geodatabase " + Path + " does not exist.");
       }
-      _workspace = new FileGdbWorkspace(Path);
+      _workspace = Properties.ContainsKey("VERSION") ? new VersionedFileGdbWorkspace(Path, ConnectionProperties) : new FileGdbWorkspace(Path);
       State = esriSchematicConnectionState.esriSchematicConnectionStateOpen;
     }
   }

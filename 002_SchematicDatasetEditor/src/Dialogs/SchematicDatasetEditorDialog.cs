@@ -2477,6 +2477,11 @@ namespace SchematicDatasetEditor.Dialogs
                 if (selectPropertyPage && propertyPage != null)
                     propertiesTabControl.SelectedTab = propertyPage;
 
+                // Mono does not show a page inserted at the selected index until it is selected anew
+                selectedTab = propertiesTabControl.SelectedTab;
+                propertiesTabControl.SelectedIndex = -1;
+                propertiesTabControl.SelectedTab = selectedTab;
+
                 propertiesTabControl.ResumeLayout(true);
             }
 
