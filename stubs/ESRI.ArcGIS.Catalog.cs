@@ -85,6 +85,44 @@ namespace ESRI.ArcGIS.Catalog
     }
   }
 
+  // The Gx object of a table, feature class, feature dataset or geometric network of a .gdb
+  // folder (see FileGdbTable, FileGdbFeatureDataset).
+  public class GxDataset : IGxObject, IGxDataset
+  {
+    public GxDataset(IDataset dataset, string path) { Dataset = dataset; FullName = path; }
+
+    public IDataset Dataset { get; private set; }
+    public string Name { get { return Dataset.Name; } }
+    public string FullName { get; private set; }
+    public UID ClassID { get { return null; } }
+    public esriDatasetType Type { get { return Dataset.Type; } }
+  }
+
+  // The Gx object of a layer file "<Name>.lyr", a line of text: "schematic=<diagram class>"
+  // for a schematic layer of a diagram class, "data=<feature class path>" for a feature layer.
+  public class GxLayer : IGxObject, IGxLayer
+  {
+    private readonly string _path;
+
+    public GxLayer(string path) { _path = Path.GetFullPath(path); }
+
+    public string Name { get { return Path.GetFileNameWithoutExtension(_path); } }
+    public string FullName { get { return _path; } }
+    public UID ClassID { get { return null; } }
+
+    public ILayer Layer
+    {
+      get
+      {
+        string line = File.ReadAllText(_path).Trim();
+        if (line.StartsWith("schematic=", StringComparison.Ordinal))
+          return new SchematicDiagramClassLayerClass { Name = Name, DiagramClassName = line.Substring("schematic=".Length) };
+        string data = line.StartsWith("data=", StringComparison.Ordinal) ? line.Substring("data=".Length) : null;
+        return new FeatureLayerClass { Name = Name, FeatureClassPath = data };
+      }
+    }
+  }
+
   // The catalog: a path names a Gx object; resolvers turn a path into one (null: not theirs).
   public class GxCatalogClass : IGxCatalog
   {
@@ -96,6 +134,12 @@ namespace ESRI.ArcGIS.Catalog
       {
         string file = SchematicDatasetClass.FindFile(path);
         return (file != null) ? new GxSchematicDataset(file) : null;
+      },
+      path => path.EndsWith(".lyr", StringComparison.OrdinalIgnoreCase) && File.Exists(path) ? new GxLayer(path) : null,
+      path =>
+      {
+        IDataset dataset = FileGdbFeatureDataset.Find(path);
+        return (dataset != null) ? new GxDataset(dataset, Path.GetFullPath(path)) : null;
       },
     };
 
@@ -151,20 +195,20 @@ namespace ESRI.ArcGIS.Catalog
   {
     public override string Name { get { return "Feature datasets and feature classes"; } }
     public override string Description { get { return "Feature datasets and feature classes"; } }
-    public override string Pattern { get { return "*.*"; } }
+    public override string Pattern { get { return "*.csv"; } }
   }
 
   public class GxFilterTablesClass : GxObjectFilter
   {
     public override string Name { get { return "Tables"; } }
     public override string Description { get { return "Tables"; } }
-    public override string Pattern { get { return "*.*"; } }
+    public override string Pattern { get { return "*.csv"; } }
   }
 
   public class GxFilterGeometricNetworksClass : GxObjectFilter
   {
     public override string Name { get { return "Geometric networks"; } }
     public override string Description { get { return "Geometric networks"; } }
-    public override string Pattern { get { return "*.*"; } }
+    public override string Pattern { get { return "*.gn"; } }
   }
 }

@@ -7,7 +7,8 @@
  * The host dialogs are plain: the algorithm dialogs ask the algorithm itself,
  * through its interface pointer, for the stand-in interface
  * ISchematicAlgorithmPropertyPage (stubs/ESRI.ArcGIS.Schematic.cs), whose
- * property sheet answers; there are no map layers to import.
+ * property sheet answers; the import-layers dialog is the managed one that the
+ * stand-in library registers (SetImportLayersDialog).
  */
 #include <stddef.h>
 
@@ -61,8 +62,18 @@ int EditAlgorithmProperties(void *algorithm, void *title, void *hWnd)
     return result;
 }
 
-/* ImportLayersDialog(hWnd, diagramClass): there are no map layers to import. */
+/* the import-layers dialog of the stand-in library; Mono hands the pointer
+   of the diagram class back to it as the same object */
+typedef int (*import_layers_dialog)(void *hWnd, void *diagramClass);
+static import_layers_dialog import_layers;
+
+void SetImportLayersDialog(import_layers_dialog dialog)
+{
+    import_layers = dialog;
+}
+
+/* ImportLayersDialog(hWnd, diagramClass): true when layers were imported. */
 int ImportLayersDialog(void *hWnd, void *diagramClass)
 {
-    return 0;
+    return (import_layers != NULL) ? import_layers(hWnd, diagramClass) : 0;
 }
