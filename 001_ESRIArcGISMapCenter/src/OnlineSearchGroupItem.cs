@@ -60,7 +60,15 @@ namespace ESRI.ArcGIS.MapCenter
 
         public ImageSource TheThumbnail
         {
-            get { return _thumbnail; }
+            get
+            {
+                // Loaded once from the portal when the JSON named a thumbnail; an upload sets it.
+                if (_thumbnail == null && !string.IsNullOrEmpty(Thumbnail))
+                {
+                    _thumbnail = Utilities.LoadThumbnail("/sharing/community/groups/" + Id + "/info/" + Thumbnail, image => TheThumbnail = image);
+                }
+                return _thumbnail;
+            }
             set
             {
                 _thumbnail = value;

@@ -63,7 +63,15 @@ namespace ESRI.ArcGIS.MapCenter
 
         public ImageSource TheThumbnail
         {
-            get { return _thumbnail; }
+            get
+            {
+                // Loaded once from the portal when the JSON named a thumbnail; an upload sets it.
+                if (_thumbnail == null && !string.IsNullOrEmpty(Thumbnail))
+                {
+                    _thumbnail = Utilities.LoadThumbnail("/sharing/content/items/" + Id + "/info/" + Thumbnail, image => TheThumbnail = image);
+                }
+                return _thumbnail;
+            }
             set
             {
                 _thumbnail = value;

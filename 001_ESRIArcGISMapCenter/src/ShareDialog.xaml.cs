@@ -124,12 +124,12 @@ namespace ESRI.ArcGIS.MapCenter
 
         private void ShareItemCompleted(object sender, ShareItemEventArgs e)
         {
-            ReplyReceived(e.Error == null && e.Result != null);
+            ReplyReceived(e.Error == null && e.Result != null && e.Result.ItemId == _item.Id);
         }
 
         private void UnshareItemCompleted(object sender, UnshareItemEventArgs e)
         {
-            ReplyReceived(e.Error == null && e.Result != null);
+            ReplyReceived(e.Error == null && e.Result != null && e.Result.ItemId == _item.Id);
         }
 
         /// <summary>

@@ -108,6 +108,35 @@ namespace ESRI.ArcGIS.MapCenter
             }
         }
 
+        /// <summary>
+        /// Loads a thumbnail from a path under the portal, as Organization.TheThumbnail does: the
+        /// token goes in the query string; outside IWA the image loads on its own, under IWA it is
+        /// downloaded and handed to the callback, and null is returned until then.
+        /// </summary>
+        public static ImageSource LoadThumbnail(string path, Action<ImageSource> downloaded)
+        {
+            string imageUrl = MapCenterEnvironment.OnlineSearch.AGOLUrl + path;
+            if (!string.IsNullOrEmpty(MapCenterEnvironment.OnlineSearch.Token))
+            {
+                imageUrl += "?token=" + MapCenterEnvironment.OnlineSearch.Token;
+            }
+            if (MapCenterEnvironment.OnlineSearch.AuthenticationScheme != PortalAuthenticationScheme.IWA)
+            {
+                return new BitmapImage(new Uri(imageUrl));
+            }
+            WebClient web = MapCenterEnvironment.OnlineSearch.GetWebClient(MapCenterEnvironment.OnlineSearch.Certificate, MapCenterEnvironment.OnlineSearch.Credentials);
+            web.Headers.Add("user-agent", "ArcGIS Desktop");
+            web.DownloadDataCompleted += (s, e) =>
+            {
+                if (e.Error == null)
+                {
+                    downloaded(createBitmap(new MemoryStream(e.Result)));
+                }
+            };
+            web.DownloadDataAsync(new Uri(imageUrl));
+            return null;
+        }
+
         public static T FindType<T>(RichTextBox rtb) where T: class
         {
             // When the selection starts inside a paragraph, only the paragraph's direct
