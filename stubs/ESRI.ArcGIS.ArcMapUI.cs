@@ -1,7 +1,6 @@
 // Stand-in for the GIS host's map application library (namespace ESRI.ArcGIS.ArcMapUI): the
 // documents and the add-layers operation the map-center add-in uses. Declarations with plain
 // bodies: the add-in does not run here.
-using System.Collections.Generic;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.SystemUI;
 
@@ -25,22 +24,11 @@ namespace ESRI.ArcGIS.ArcMapUI
     bool ArrangeLayers { get; set; }
   }
 
-  // An undoable operation that adds layers to a map; it holds the layers and the destination.
+  // An undoable operation that adds layers to a map.
   public class AddLayersOperationClass : IAddLayersOperation, IOperation
   {
-    private readonly List<ILayer> _layers = new List<ILayer>();
-    private int _atIndex;
-    private IMap _map;
-    private object _group;
-
-    public void AddLayer(ILayer Layer) { _layers.Add(Layer); }
-
-    public void SetDestinationInfo(int atIndex, IMap Map, object Group)
-    {
-      _atIndex = atIndex;
-      _map = Map;
-      _group = Group;
-    }
+    public void AddLayer(ILayer Layer) { }
+    public void SetDestinationInfo(int atIndex, IMap Map, object Group) { }
 
     public bool ArrangeLayers { get; set; }
   }

@@ -116,7 +116,7 @@ namespace ESRI.ArcGIS.Catalog
       {
         string line = File.ReadAllText(_path).Trim();
         if (line.StartsWith("schematic=", StringComparison.Ordinal))
-          return new SchematicDiagramClassLayerClass { Name = Name, DiagramClassName = line.Substring("schematic=".Length) };
+          return new SchematicDiagramClassLayerClass { Name = Name };
         string data = line.StartsWith("data=", StringComparison.Ordinal) ? line.Substring("data=".Length) : null;
         return new FeatureLayerClass { Name = Name, FeatureClassPath = data };
       }

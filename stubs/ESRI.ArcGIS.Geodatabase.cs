@@ -11,9 +11,7 @@ namespace ESRI.ArcGIS.Geodatabase
 {
   public enum esriDatasetType
   {
-    esriDTAny = 1,
     esriDTContainer = 2,
-    esriDTGeo = 3,
     esriDTFeatureDataset = 4,
     esriDTFeatureClass = 5,
     esriDTGeometricNetwork = 6,
@@ -34,7 +32,6 @@ namespace ESRI.ArcGIS.Geodatabase
   {
     esriFieldTypeSmallInteger = 0,
     esriFieldTypeInteger = 1,
-    esriFieldTypeSingle = 2,
     esriFieldTypeDouble = 3,
     esriFieldTypeString = 4,
     esriFieldTypeDate = 5,
@@ -42,14 +39,10 @@ namespace ESRI.ArcGIS.Geodatabase
     esriFieldTypeGeometry = 7,
     esriFieldTypeBlob = 8,
     esriFieldTypeRaster = 9,
-    esriFieldTypeGUID = 10,
-    esriFieldTypeGlobalID = 11,
-    esriFieldTypeXML = 12,
   }
 
   public enum esriWorkspaceType
   {
-    esriFileSystemWorkspace = 0,
     esriLocalDatabaseWorkspace = 1,
     esriRemoteDatabaseWorkspace = 2,
   }

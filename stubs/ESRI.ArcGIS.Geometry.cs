@@ -12,19 +12,12 @@ namespace ESRI.ArcGIS.Geometry
     esriGeometryMultipoint = 2,
     esriGeometryPolyline = 3,
     esriGeometryPolygon = 4,
-    esriGeometryEnvelope = 5,
     esriGeometryLine = 13,
     esriGeometryMultiPatch = 9,
   }
 
   public enum esriGeometryDimension
   {
-    esriGeometryNoDimension = -1,
-    esriGeometry0Dimension = 0,
-    esriGeometry1Dimension = 1,
-    esriGeometry2Dimension = 4,
-    esriGeometry25Dimension = 5,
-    esriGeometry3Dimension = 6,
   }
 
   public enum esriSRToleranceEnum
@@ -32,7 +25,6 @@ namespace ESRI.ArcGIS.Geometry
     esriSRToleranceOK = 0,
     esriSRToleranceIsNaN = 1,
     esriSRToleranceIsTooSmall = 2,
-    esriSRToleranceIsTooLarge = 3,
   }
 
   public interface IEnvelope
@@ -56,8 +48,6 @@ namespace ESRI.ArcGIS.Geometry
       XMin = xMin; YMin = yMin; XMax = xMax; YMax = yMax;
     }
   }
-
-  public class EnvelopeClass : Envelope { }
 
   public interface ISpatialReference
   {

@@ -501,18 +501,18 @@ namespace ESRI.ArcGIS.Schematic
       RegisterBuilder(NetworkDatasetBuilderID, "Network Dataset Builder");
       RegisterBuilder("8ED485A9-8E59-4F29-AE6C-8F4116B4534A", "Standard Builder");
       RegisterBuilder("AEFE83EF-A3A2-4294-8904-7BBFEB8835A2", "XML Builder");
-      ClassRegistry.Register("13DDF98C-7B4E-483C-AE0C-9DC12AF7D9D3", () => new SchematicHierarchicalLayoutClass(), CATID_SchematicAlgorithms);
-      ClassRegistry.Register("013B0B67-56A6-4BAD-9078-B19A59413037", () => new SchematicRadialLayoutClass(), CATID_SchematicAlgorithms);
-      ClassRegistry.Register("543F00A7-126F-4C3E-A332-E789984E5DD3", () => new SchematicGridLayoutClass(), CATID_SchematicAlgorithms);
-      ClassRegistry.Register("0233B1DA-1116-4936-B6A2-07CC4729B58D", () => new SchematicGeographicLayoutClass(), CATID_SchematicAlgorithms);
-      RegisterRule("3440B083-10E6-4951-ADD5-25F001EAF2A7", () => new SchematicNodeRemovalRuleClass());
-      RegisterRule("BEDAD10D-C655-4B4A-91CB-750465B470EB", () => new SchematicLinkMergeRuleClass());
-      RegisterRule("68B41E03-8039-4E6C-81E6-E31FD98FFD99", () => new SchematicIsolatedNodeRemovalRuleClass());
+      ClassRegistry.Register("625F9FC5-94EB-4262-A9C0-21569C79B1F9", () => new SchematicHierarchicalLayoutClass(), CATID_SchematicAlgorithms);
+      ClassRegistry.Register("A9669CFF-1517-401B-BEE0-33A299BABAFD", () => new SchematicRadialLayoutClass(), CATID_SchematicAlgorithms);
+      ClassRegistry.Register("041DB4B5-7C9E-416A-B5DE-CB4C22E76821", () => new SchematicGridLayoutClass(), CATID_SchematicAlgorithms);
+      ClassRegistry.Register("D18C5CCC-3922-4BEF-9291-8A9DCE5F9870", () => new SchematicGeographicLayoutClass(), CATID_SchematicAlgorithms);
+      RegisterRule("E180D3EF-CFDC-4249-AC94-07600E529C7B", () => new SchematicNodeRemovalRuleClass());
+      RegisterRule("569BD152-20E5-4C0C-A628-FF98244A0859", () => new SchematicLinkMergeRuleClass());
+      RegisterRule("35FCEC82-390A-4D86-B6C8-BD93F9A26480", () => new SchematicIsolatedNodeRemovalRuleClass());
       RegisterRule(NetworkExpansionRuleID, () => new SchematicNetworkExpansionRuleClass());
     }
 
     internal const string NetworkDatasetBuilderID = "1B9FA801-24FF-42D7-9F9E-44E9E4648EA9";
-    internal const string NetworkExpansionRuleID = "CDE6BF1E-6658-4F9D-8CE5-EC2D859E2C4B";
+    internal const string NetworkExpansionRuleID = "7BA43EFD-16A8-4080-8DDE-3EC17FE1A29F";
 
     private static void RegisterRule(string classID, Func<SchematicRuleClass> create)
     {
@@ -554,7 +554,6 @@ namespace ESRI.ArcGIS.Schematic
   public class SchematicDiagramClassLayerClass : ISchematicDiagramClassLayer, ILayer
   {
     public string Name { get; set; }
-    public string DiagramClassName { get; set; }
     public ISchematicLayer CloneAsTemplate { get { return new SchematicLayerClass { Name = Name }; } }
   }
 
@@ -1293,8 +1292,8 @@ namespace ESRI.ArcGIS.Schematic
       get { return new[] { "ISDISPLAYED", "ISINITIAL" }.Concat(TypeFieldNames(_type).Where(n => !n.EndsWith("TID") && n != "REFERENCELINK")).ToArray(); }
     }
 
-    // no features are kept
-    public override int RowCount(IQueryFilter QueryFilter) { return 0; }
+    // the schematic features of this class in the dataset's diagrams
+    public override int RowCount(IQueryFilter QueryFilter) { return Owner.Diagrams.Sum(d => d.Features.Count(f => f == this)); }
 
     public ISchematicElementClass Parent
     {
@@ -1358,6 +1357,8 @@ namespace ESRI.ArcGIS.Schematic
       }
       foreach (SchematicDiagramClass d in Owner.DiagramClasses)
         d.Forget(this);
+      foreach (SchematicDiagram d in Owner.Diagrams)
+        d.Features.RemoveAll(f => f == this);
       Owner.ElementClasses.Remove(this);
       IsDeleted = true;
       Changed();
@@ -1712,7 +1713,7 @@ namespace ESRI.ArcGIS.Schematic
       Owner = owner;
       ID = id;
       Name = name;
-      _connection = new SchematicGDBConnectionClass(path) { Changed = owner.RaiseChanged };
+      _connection = new SchematicGDBConnectionClass(path) { Changed = owner.RaiseChanged, Folder = System.IO.Path.GetDirectoryName(owner.FilePath) };
     }
 
     public string Name { get; private set; }
@@ -1751,17 +1752,10 @@ namespace ESRI.ArcGIS.Schematic
       return new EnumDiagrams(Owner.Diagrams.Where(d => d.DataSource == this).Cast<ISchematicDiagram>());
     }
 
+    // the tables of the geodatabase folder and the feature classes of its feature datasets
     public object get_TableNames(bool SystemTables)
     {
-      IWorkspace workspace = (IWorkspace)Object;
-      List<string> names = new List<string>();
-      foreach (esriDatasetType type in new[] { esriDatasetType.esriDTTable, esriDatasetType.esriDTFeatureClass })
-      {
-        IEnumDatasetName datasetNames = workspace.get_DatasetNames(type);
-        datasetNames.Reset();
-        for (IDatasetName n = datasetNames.Next(); n != null; n = datasetNames.Next()) names.Add(n.Name);
-      }
-      return names.ToArray();
+      return FileGdbFeatureDataset.AllTables(((IWorkspace)Object).PathName).Select(t => t.Name).ToArray();
     }
 
     public ISchematicRecordset CreateSchematicRecordsetFromQuery(string Query)
@@ -1782,6 +1776,8 @@ namespace ESRI.ArcGIS.Schematic
     // the connection properties besides DATABASE (the Path)
     internal readonly Dictionary<string, string> Properties = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
     internal Action Changed;
+    // the dataset file's folder, from which a relative Path is taken
+    internal string Folder;
 
     internal SchematicGDBConnectionClass(string path)
     {
@@ -1789,11 +1785,13 @@ namespace ESRI.ArcGIS.Schematic
       State = esriSchematicConnectionState.esriSchematicConnectionStateClosed;
     }
 
+    // as read from the dataset file or given by the user, relative or absolute
     public string Path { get; private set; }
+    internal string FullPath { get { return System.IO.Path.GetFullPath(System.IO.Path.Combine(Folder, Path)); } }
     public esriSchematicConnectionState State { get; private set; }
     public string Description { get { return Path; } }
     public object Object { get { return _workspace; } }
-    public IWorkspaceName WorkspaceName { get { return new FileGdbWorkspaceName(Path) { Properties = ConnectionProperties }; } }
+    public IWorkspaceName WorkspaceName { get { return new FileGdbWorkspaceName(FullPath) { Properties = ConnectionProperties }; } }
 
     public IPropertySet ConnectionProperties
     {
@@ -1821,12 +1819,12 @@ namespace ESRI.ArcGIS.Schematic
 
     public void Open()
     {
-      if (!Directory.Exists(Path))
+      if (!Directory.Exists(FullPath))
       {
         State = esriSchematicConnectionState.esriSchematicConnectionStateInvalid;
-        throw new DirectoryNotFoundException("The geodatabase " + Path + " does not exist.");
+        throw new DirectoryNotFoundException("The geodatabase " + FullPath + " does not exist.");
       }
-      _workspace = Properties.ContainsKey("VERSION") ? new VersionedFileGdbWorkspace(Path, ConnectionProperties) : new FileGdbWorkspace(Path);
+      _workspace = Properties.ContainsKey("VERSION") ? new VersionedFileGdbWorkspace(FullPath, ConnectionProperties) : new FileGdbWorkspace(FullPath);
       State = esriSchematicConnectionState.esriSchematicConnectionStateOpen;
     }
   }
@@ -1836,6 +1834,8 @@ namespace ESRI.ArcGIS.Schematic
     private readonly SchematicDatasetClass _owner;
     internal SchematicDiagramClass DiagramClass;
     internal SchematicDataSourceClass DataSource;
+    // its schematic features, each kept as the element class it belongs to
+    internal readonly List<SchematicElementClass> Features = new List<SchematicElementClass>();
 
     internal SchematicDiagram(SchematicDatasetClass owner) { _owner = owner; }
 
@@ -1867,12 +1867,13 @@ namespace ESRI.ArcGIS.Schematic
       if (Creator != null) e.Add(new XAttribute("creator", Creator));
       if (UpdatedBy != null) e.Add(new XAttribute("updatedBy", UpdatedBy));
       if (ModifiedBy != null) e.Add(new XAttribute("modifiedBy", ModifiedBy));
+      e.Add(Features.Select(f => new XElement("Feature", new XAttribute("elementClass", f.Name))));
       return e;
     }
 
     internal static SchematicDiagram FromXml(SchematicDatasetClass owner, XElement e)
     {
-      return new SchematicDiagram(owner)
+      SchematicDiagram diagram = new SchematicDiagram(owner)
       {
         Name = (string)e.Attribute("name"),
         DiagramClass = owner.FindDiagramClass((string)e.Attribute("class")),
@@ -1884,6 +1885,8 @@ namespace ESRI.ArcGIS.Schematic
         UpdatedBy = (string)e.Attribute("updatedBy"),
         ModifiedBy = (string)e.Attribute("modifiedBy"),
       };
+      diagram.Features.AddRange(e.Elements("Feature").Select(f => owner.FindElementClass((string)f.Attribute("elementClass"))).Where(c => c != null));
+      return diagram;
     }
   }
 
@@ -1963,7 +1966,7 @@ namespace ESRI.ArcGIS.Schematic
       if (File.Exists(file)) throw new IOException("The dataset " + file + " already exists.");
       SchematicDatasetClass dataset = new SchematicDatasetClass(file);
       string folder = Path.GetDirectoryName(file);
-      dataset.DefaultDataSource = new SchematicDataSourceClass(dataset, dataset.NewID(), Path.GetFileName(folder), folder);
+      dataset.DefaultDataSource = new SchematicDataSourceClass(dataset, dataset.NewID(), Path.GetFileName(folder), ".");
       dataset.DataSources.Add(dataset.DefaultDataSource);
       dataset.Write(null).Save(file);
       return dataset;
@@ -2090,7 +2093,7 @@ namespace ESRI.ArcGIS.Schematic
     {
       if (string.IsNullOrEmpty(name)) throw new ArgumentException("A data source needs a name.");
       if (FindDataSource(name) != null) throw new ArgumentException("A data source named " + name + " already exists.");
-      SchematicDataSourceClass dataSource = new SchematicDataSourceClass(this, NewID(), name, Path.GetFullPath(geodatabasePath));
+      SchematicDataSourceClass dataSource = new SchematicDataSourceClass(this, NewID(), name, geodatabasePath);
       DataSources.Add(dataSource);
       RaiseChanged();
       return dataSource;
@@ -2166,7 +2169,7 @@ namespace ESRI.ArcGIS.Schematic
 
       string geodatabase = Path.GetDirectoryName(table.FilePath);
       if (!geodatabase.EndsWith(".gdb", StringComparison.OrdinalIgnoreCase)) geodatabase = Path.GetDirectoryName(geodatabase); // a feature dataset
-      SchematicDataSourceClass dataSource = DataSources.FirstOrDefault(d => string.Equals(Path.GetFullPath(d.Path), geodatabase, StringComparison.OrdinalIgnoreCase));
+      SchematicDataSourceClass dataSource = DataSources.FirstOrDefault(d => string.Equals(d.Connection.FullPath, geodatabase, StringComparison.OrdinalIgnoreCase));
       if (dataSource == null)
       {
         string name = Path.GetFileName(geodatabase);
@@ -2228,9 +2231,8 @@ namespace ESRI.ArcGIS.Schematic
       _nextID = (int)root.Attribute("nextID");
       foreach (XElement e in root.Elements("DataSource"))
       {
-        // a relative path is taken from the dataset file's folder
-        string path = Path.Combine(Path.GetDirectoryName(_path), (string)e.Attribute("path"));
-        SchematicDataSourceClass d = new SchematicDataSourceClass(this, (int)e.Attribute("id"), (string)e.Attribute("name"), Path.GetFullPath(path));
+        // a relative path is kept as it is and taken from the dataset file's folder when opened
+        SchematicDataSourceClass d = new SchematicDataSourceClass(this, (int)e.Attribute("id"), (string)e.Attribute("name"), (string)e.Attribute("path"));
         DataSources.Add(d);
         foreach (string property in new[] { "SERVER", "INSTANCE", "USER", "VERSION" })
           if (e.Attribute(property.ToLowerInvariant()) != null) d.Connection.Properties[property] = (string)e.Attribute(property.ToLowerInvariant());
@@ -2282,7 +2284,7 @@ namespace ESRI.ArcGIS.Schematic
 
   // Stand-in only: what the native algorithm-properties dialog (stubs/native/SchematicUILib.c)
   // asks of the algorithm whose interface pointer it is given.
-  [ComVisible(true), Guid("45D241D1-5292-419E-9F35-A158910E5B64"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+  [ComVisible(true), Guid("DE588A1C-ED5E-4D56-8794-19CF37A9EFE4"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
   public interface ISchematicAlgorithmPropertyPage
   {
     [PreserveSig] int CanEditProperties();
@@ -2504,7 +2506,7 @@ namespace ESRI.ArcGIS.Schematic
       Match match = SelectPattern.Match(Query ?? string.Empty);
       if (!match.Success) throw new ArgumentException("The query must read SELECT <fields> FROM <table> [WHERE <condition>]: " + Query);
       string tableName = match.Groups["table"].Value;
-      FileGdbTable table = FileGdbTable.Find(_folder, tableName);
+      FileGdbTable table = FileGdbFeatureDataset.AllTables(_folder).FirstOrDefault(t => t.Name.Equals(tableName, StringComparison.OrdinalIgnoreCase));
       if (table == null) throw new ArgumentException("There is no table " + tableName + " in " + _folder + ".");
       List<IField> tableFields = new List<IField>();
       IFields fields = table.Fields;

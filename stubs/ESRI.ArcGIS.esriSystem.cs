@@ -13,9 +13,7 @@ namespace ESRI.ArcGIS.esriSystem
 
   public enum esriLicenseProductCode
   {
-    esriLicenseProductCodeEngine = 10,
     esriLicenseProductCodeEngineGeoDB = 20,
-    esriLicenseProductCodeBasic = 40,
     esriLicenseProductCodeStandard = 50,
     esriLicenseProductCodeAdvanced = 60,
   }
@@ -30,11 +28,8 @@ namespace ESRI.ArcGIS.esriSystem
     esriLicenseAvailable = 10,
     esriLicenseNotLicensed = 20,
     esriLicenseUnavailable = 30,
-    esriLicenseFailure = 40,
-    esriLicenseAlreadyInitialized = 50,
     esriLicenseNotInitialized = 60,
     esriLicenseCheckedOut = 70,
-    esriLicenseCheckedIn = 80,
   }
 
   public interface IAoInitialize
@@ -44,7 +39,6 @@ namespace ESRI.ArcGIS.esriSystem
     esriLicenseStatus IsExtensionCodeAvailable(esriLicenseProductCode ProductCode, esriLicenseExtensionCode ExtensionCode);
     esriLicenseStatus CheckOutExtension(esriLicenseExtensionCode ExtensionCode);
     esriLicenseStatus CheckInExtension(esriLicenseExtensionCode ExtensionCode);
-    esriLicenseProductCode InitializedProduct();
     void Shutdown();
   }
 
@@ -56,7 +50,6 @@ namespace ESRI.ArcGIS.esriSystem
     public esriLicenseStatus IsExtensionCodeAvailable(esriLicenseProductCode ProductCode, esriLicenseExtensionCode ExtensionCode) { return esriLicenseStatus.esriLicenseUnavailable; }
     public esriLicenseStatus CheckOutExtension(esriLicenseExtensionCode ExtensionCode) { return esriLicenseStatus.esriLicenseUnavailable; }
     public esriLicenseStatus CheckInExtension(esriLicenseExtensionCode ExtensionCode) { return esriLicenseStatus.esriLicenseNotInitialized; }
-    public esriLicenseProductCode InitializedProduct() { throw new InvalidOperationException("No product is initialized."); }
     public void Shutdown() { }
   }
 
@@ -64,11 +57,6 @@ namespace ESRI.ArcGIS.esriSystem
 
   public enum esriArcGISVersion
   {
-    esriArcGISVersion83 = 0,
-    esriArcGISVersion90 = 1,
-    esriArcGISVersion92 = 2,
-    esriArcGISVersion93 = 3,
-    esriArcGISVersion10 = 4,
     esriArcGISVersionCurrent = 255,
   }
 
@@ -130,12 +118,6 @@ namespace ESRI.ArcGIS.esriSystem
             members.Add(Normalize(classID));
         }
       }
-    }
-
-    public static bool IsRegistered(string classID)
-    {
-      EnsureDefaults();
-      lock (_factories) return _factories.ContainsKey(Normalize(classID));
     }
 
     // The object for a class id; null when the id is not registered.
@@ -345,11 +327,9 @@ namespace ESRI.ArcGIS.esriSystem
     void ParseString(string json);
   }
 
-  // Holds the JSON text it was given.
   public class JSONObjectClass : IJSONObject
   {
-    private string _json;
-    public void ParseString(string json) { _json = json; }
+    public void ParseString(string json) { }
   }
 
   public interface IJSONArray

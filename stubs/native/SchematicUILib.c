@@ -16,7 +16,7 @@
    EditProperties(BSTR title), each answering 1 or 0 */
 typedef struct { unsigned int d1; unsigned short d2, d3; unsigned char d4[8]; } IID;
 static const IID IID_ISchematicAlgorithmPropertyPage =
-    { 0x45D241D1, 0x5292, 0x419E, { 0x9F, 0x35, 0xA1, 0x58, 0x91, 0x0E, 0x5B, 0x64 } };
+    { 0xDE588A1C, 0xED5E, 0x4D56, { 0x87, 0x94, 0x19, 0xCF, 0x37, 0xA9, 0xEF, 0xE4 } };
 typedef struct PropertyPageVtbl {
     long (*QueryInterface)(void *self, const IID *iid, void **object);
     unsigned long (*AddRef)(void *self);

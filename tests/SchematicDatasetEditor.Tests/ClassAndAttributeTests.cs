@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.Schematic;
@@ -326,6 +327,33 @@ namespace SchematicDatasetEditor.Tests
                 Assert.Null(saved.GetSchematicElementClass("Stations"));
                 Assert.Null(saved.GetSchematicDiagramClass("Traces"));
                 Assert.Equal(0, saved.GetSchematicDiagramClass("Feeders").AssociatedSchematicElementClasses.Count);
+            }
+        }
+
+        [Fact]
+        public void DeletingAnElementClassWithFeaturesInADiagramAsksFirstAndTakesThemAlong()
+        {
+            using (EditorSession session = new EditorSession(dataset =>
+            {
+                Build(dataset);
+                dataset.CreateSchematicDiagram("Feeder 1", dataset.GetSchematicDiagramClass("Feeders"), dataset.DefaultSchematicDataSource, "someone");
+            }))
+            {
+                string file = SchematicDatasetClass.FindFile(session.DatasetPath);
+                XDocument document = XDocument.Load(file);
+                document.Root.Element("Diagram").Add(new XElement("Feature", new XAttribute("elementClass", "Stations")));
+                document.Save(file);
+                session.Open();
+                session.Answered.Clear();
+                Select(session, "Network", "Feeders", "Stations");
+                Click(session, "menuItem_ElementClass_Delete", DialogResult.No);
+                Assert.Single(session.Answered);
+                Assert.NotNull(session.Node("Network", "Feeders", "Stations"));
+                Click(session, "menuItem_ElementClass_Delete", DialogResult.Yes);
+                Assert.Null(session.Node("Network", "Feeders", "Stations"));
+
+                Assert.Null(SaveAndRead(session).GetSchematicElementClass("Stations"));
+                Assert.Empty(XDocument.Load(file).Root.Element("Diagram").Elements("Feature"));
             }
         }
 

@@ -83,6 +83,36 @@ namespace SchematicDatasetEditor.Tests
         }
 
         [Fact]
+        public void RelativeDataSourcePathsAreKeptOnSaveAndStillOpenAfterTheFolderMoves()
+        {
+            using (EditorSession session = EditorSession.FromExample())
+            {
+                string root = Path.GetDirectoryName(session.GeodatabasePath);
+                Directory.CreateDirectory(Path.Combine(root, "other.gdb"));
+                File.WriteAllText(Path.Combine(root, "other.gdb", "Poles.csv"), "OBJECTID:int,NAME\n1,P1\n");
+                string file = SchematicDatasetClass.FindFile(session.DatasetPath);
+                File.WriteAllText(file, File.ReadAllText(file).Replace("<DiagramClass ",
+                    "<DataSource id=\"9\" name=\"Other\" path=\"../other.gdb\" default=\"false\" />\n  <DiagramClass "));
+                session.Open();
+                ((ISchematicDiagramClassContainer)session.Loader.SchematicDataset).GetSchematicDiagramClass("Feeders").AlwaysLoadDiagrams = true;
+                session.Dialog.projectToolStripButton_Save.PerformClick();
+                session.Answer(() => session.Dialog.Close());
+                session.Dialog = null;
+                Assert.Contains("path=\".\"", File.ReadAllText(file));
+                Assert.Contains("path=\"../other.gdb\"", File.ReadAllText(file));
+
+                Directory.Move(root, root + "-moved");
+                try
+                {
+                    ISchematicDataSourceContainer moved = (ISchematicDataSourceContainer)SchematicDatasetClass.Open(Path.Combine(root + "-moved", "net.gdb", "Network"));
+                    Assert.Equal(new[] { "Poles" }, (string[])((ISchematicDataSourceDesign)moved.GetSchematicDataSource("Other")).get_TableNames(false));
+                    Assert.Contains("Stations", (string[])((ISchematicDataSourceDesign)moved.GetSchematicDataSource("net.gdb")).get_TableNames(false));
+                }
+                finally { Directory.Move(root + "-moved", root); }
+            }
+        }
+
+        [Fact]
         public void CancelOnALockedDatasetLeavesNothingOpen()
         {
             using (EditorSession session = new EditorSession(dataset => ((ISchematicDatasetLock)dataset).CurrentLock = "someone\tfar-pc"))
