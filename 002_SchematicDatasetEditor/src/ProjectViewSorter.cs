@@ -109,7 +109,20 @@ namespace SchematicDatasetEditor
             }
 
             listView.EndUpdate();
+            FitSmallIconColumns(listView);
             listView.Cursor = Cursors.Default;
+        }
+
+        /// <summary>
+        ///     Under Mono, a ListView in SmallIcon view places its items in columns as wide as its narrowest column,
+        ///     which stays -2 (header size) while the headers are hidden: gives the columns the items' width.
+        /// </summary>
+        /// <param name="listView">A System.Windows.Forms.ListView whose columns were just resized.</param>
+        public static void FitSmallIconColumns(ListView listView)
+        {
+            if (listView.View == View.SmallIcon && Type.GetType("Mono.Runtime") != null && listView.Items.Count > 0)
+                foreach (ColumnHeader column in listView.Columns)
+                    column.Width = listView.Items[0].Bounds.Width;
         }
 
         /// <summary>

@@ -50,6 +50,7 @@ namespace SchematicDatasetEditor.Tests
             // each test starts from the default settings; under Mono, Reset only works once a value has been read
             GC.KeepAlive(Properties.Settings.Default.ShowProjectTree);
             Properties.Settings.Default.Reset();
+            Application.EnableVisualStyles();
             Dialog = new SchematicDatasetEditorDialog(new SplashScreen());
             // the test runner's own command line is taken for a dataset path: its error message is answered
             Answer(() => { Dialog.Show(); Application.DoEvents(); }, DialogResult.OK);

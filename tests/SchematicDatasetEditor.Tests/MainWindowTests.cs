@@ -1,7 +1,9 @@
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using ESRI.ArcGIS.Schematic;
+using SchematicDatasetEditor.Dialogs;
 using Xunit;
 
 namespace SchematicDatasetEditor.Tests
@@ -48,6 +50,43 @@ namespace SchematicDatasetEditor.Tests
                 session.Get<ToolStripMenuItem>("preferences_RestoreDefaults_ToolStripMenuItem").PerformClick();
                 Assert.Equal(CheckState.Checked, treeLines.CheckState);
                 Assert.True(session.Dialog.projectTreeView.ShowLines);
+            }
+        }
+
+        [Fact]
+        public void SmallIconsShowEveryItemWhicheverIsSelected()
+        {
+            using (EditorSession session = EditorSession.FromExample().Open())
+            {
+                ListView list = session.Dialog.projectListView;
+                session.Get<ToolStripMenuItem>("viewsMenuItem_Details").PerformClick();
+                // each item but the one that lists the data sources in its place
+                foreach (string text in list.Items.Cast<ListViewItem>().Select(item => item.Text).Where(text => text != Properties.Resources.item_ListDataSources).ToList())
+                {
+                    session.Get<ToolStripMenuItem>("viewsMenuItem_Details").PerformClick();
+                    list.Items.Cast<ListViewItem>().First(item => item.Text == text).Selected = true;
+                    session.Get<ToolStripMenuItem>("viewsMenuItem_SmallIcons").PerformClick();
+                    Application.DoEvents();
+                    Assert.Equal(View.SmallIcon, list.View);
+                    List<Rectangle> bounds = list.Items.Cast<ListViewItem>().Select(item => item.Bounds).ToList();
+                    Assert.All(bounds, b => Assert.True(b.Left >= 0 && b.Right <= list.ClientSize.Width, b.ToString()));
+                    Assert.All(bounds, b => Assert.Single(bounds, other => other.IntersectsWith(b)));
+                }
+            }
+        }
+
+        [Fact]
+        public void MovedWindowComesBackAtTheSamePlaceAtTheNextStart()
+        {
+            using (EditorSession session = new EditorSession(Build).Open())
+            {
+                session.Dialog.Location = new Point(123, 77);
+                session.Answer(() => session.Dialog.Close());
+                session.Dialog.Dispose();
+                session.Dialog = new SchematicDatasetEditorDialog(new SplashScreen());
+                // the test runner's own command line is taken for a dataset path: its error message is answered
+                session.Answer(() => { session.Dialog.Show(); Application.DoEvents(); }, DialogResult.OK);
+                Assert.Equal(new Point(123, 77), session.Dialog.Location);
             }
         }
 

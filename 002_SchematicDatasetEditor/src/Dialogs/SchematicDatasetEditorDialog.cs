@@ -1551,6 +1551,7 @@ namespace SchematicDatasetEditor.Dialogs
 
             // resize columns
             projectListView.AutoResizeColumns(ColumnHeaderAutoResizeStyle.HeaderSize);
+            ProjectViewSorter.FitSmallIconColumns(projectListView);
 
             if (_isProjectTreeView)
             {
