@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Schematic;
@@ -89,6 +92,66 @@ namespace SchematicDatasetEditor.Tests
             try { action(); }
             finally { timer.Stop(); timer.Dispose(); }
             Assert.True(done, typeof(T).Name + " was not shown");
+        }
+
+        // a left click on the item as the mouse gives it: button down and up at its middle, through the list's item area
+        private static void Click(ListView list, ListViewItem item)
+        {
+            Control items = (Control)typeof(ListView).GetField("item_control", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list);
+            Rectangle label = item.GetBounds(ItemBoundsPortion.Label);
+            Point point = items.PointToClient(list.PointToScreen(new Point(label.X + label.Width / 2, label.Y + label.Height / 2)));
+            MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+            wndProc.Invoke(items, new object[] { Message.Create(items.Handle, 0x201, (IntPtr)1, (IntPtr)((point.Y << 16) | point.X)) });
+            wndProc.Invoke(items, new object[] { Message.Create(items.Handle, 0x202, IntPtr.Zero, (IntPtr)((point.Y << 16) | point.X)) });
+        }
+
+        [Fact]
+        public void ClickOnListAllDataSourcesListsThemInEveryView()
+        {
+            List<Exception> thrown = new List<Exception>();
+            System.Threading.ThreadExceptionEventHandler collect = (sender, e) => thrown.Add(e.Exception);
+            Application.ThreadException += collect;
+            try
+            {
+                foreach (string view in new[] { "LargeIcons", "SmallIcons", "Tiles", "Details" })
+                {
+                    // a copy of ../shared/data/grid.gdb: two data sources, and items in every group
+                    using (EditorSession session = new EditorSession(null, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../data/grid.gdb")))
+                    {
+                        File.Move(Path.Combine(session.GeodatabasePath, "Grid.schematic.xml"), session.DatasetPath + ".schematic.xml");
+                        ListView list = session.Open().Dialog.projectListView;
+                        session.Get<ToolStripMenuItem>("viewsMenuItem_" + view).PerformClick();
+                        Click(list, list.Items[Resources.item_ListDataSources]);
+                        Application.DoEvents();
+                        list.Refresh();
+                        Assert.Empty(thrown);
+                        Assert.Equal(new[] { "archive", "grid.gdb" }, list.Groups[Resources.item_DataSource_plural].Items.Cast<ListViewItem>().Select(item => item.Text).OrderBy(text => text));
+                    }
+                }
+            }
+            finally { Application.ThreadException -= collect; }
+        }
+
+        [Fact]
+        public void DataSourceAndReferencePagesShowEachLabelBesideItsField()
+        {
+            using (EditorSession session = Open())
+            {
+                DataSourceNode(session, "net.gdb");
+                Application.DoEvents();
+                EditDataSource page = session.Get<EditDataSource>("editDataSource1");
+                List<TableLayoutPanel> tables = new List<TableLayoutPanel> { F<TableLayoutPanel>(page, "dataSource_TableLayoutPanel"), F<TableLayoutPanel>(page, "connection_TableLayoutPanel") };
+                session.Dialog.projectTreeView.SelectedNode = session.Node("Network", Resources.item_ExternalReference_plural, "Network.Functions");
+                Application.DoEvents();
+                tables.Add(F<TableLayoutPanel>(session.Get<EditReference>("editReference1"), "reference_TableLayoutPanel"));
+                foreach (TableLayoutPanel table in tables)
+                foreach (Label label in table.Controls.OfType<Label>())
+                {
+                    Control field = table.GetControlFromPosition(1, table.GetRow(label));
+                    int middle = label.Top + label.Height / 2;
+                    Assert.True(middle > field.Top && middle < field.Bottom, label.Text + " " + label.Bounds + " " + field.Bounds);
+                }
+            }
         }
 
         [Fact]

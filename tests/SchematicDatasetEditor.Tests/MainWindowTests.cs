@@ -60,8 +60,7 @@ namespace SchematicDatasetEditor.Tests
             {
                 ListView list = session.Dialog.projectListView;
                 session.Get<ToolStripMenuItem>("viewsMenuItem_Details").PerformClick();
-                // each item but the one that lists the data sources in its place
-                foreach (string text in list.Items.Cast<ListViewItem>().Select(item => item.Text).Where(text => text != Properties.Resources.item_ListDataSources).ToList())
+                foreach (string text in list.Items.Cast<ListViewItem>().Select(item => item.Text).ToList())
                 {
                     session.Get<ToolStripMenuItem>("viewsMenuItem_Details").PerformClick();
                     list.Items.Cast<ListViewItem>().First(item => item.Text == text).Selected = true;

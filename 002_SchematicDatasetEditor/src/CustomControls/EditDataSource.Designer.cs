@@ -79,7 +79,7 @@ namespace SchematicDatasetEditor.CustomControls
             this.dataSource_TableLayoutPanel.Controls.Add(this.dataSource_Name_TextBox, 1, 0);
             this.dataSource_TableLayoutPanel.Controls.Add(this.connection_Description_Label, 0, 1);
             this.dataSource_TableLayoutPanel.Controls.Add(this.connection_Description_TextBox, 1, 1);
-            this.dataSource_TableLayoutPanel.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dataSource_TableLayoutPanel.Dock = System.Windows.Forms.DockStyle.Top;
             this.dataSource_TableLayoutPanel.Name = "dataSource_TableLayoutPanel";
             this.dataSource_TableLayoutPanel.RowCount = 2;
             this.dataSource_TableLayoutPanel.RowStyles.Add(new System.Windows.Forms.RowStyle());
@@ -144,7 +144,7 @@ namespace SchematicDatasetEditor.CustomControls
             this.connection_TableLayoutPanel.Controls.Add(this.connection_User_TextBox, 1, 3);
             this.connection_TableLayoutPanel.Controls.Add(this.connection_Version_Label, 0, 4);
             this.connection_TableLayoutPanel.Controls.Add(this.connection_Version_TextBox, 1, 4);
-            this.connection_TableLayoutPanel.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.connection_TableLayoutPanel.Dock = System.Windows.Forms.DockStyle.Top;
             this.connection_TableLayoutPanel.Name = "connection_TableLayoutPanel";
             this.connection_TableLayoutPanel.RowCount = 5;
             this.connection_TableLayoutPanel.RowStyles.Add(new System.Windows.Forms.RowStyle());

@@ -67,7 +67,7 @@ namespace SchematicDatasetEditor.CustomControls
             this.reference_TableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
             this.reference_TableLayoutPanel.Controls.Add(this.reference_ProgId_Label, 0, 0);
             this.reference_TableLayoutPanel.Controls.Add(this.reference_ProgId_TextBox, 1, 0);
-            this.reference_TableLayoutPanel.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.reference_TableLayoutPanel.Dock = System.Windows.Forms.DockStyle.Top;
             this.reference_TableLayoutPanel.Name = "reference_TableLayoutPanel";
             this.reference_TableLayoutPanel.RowCount = 1;
             this.reference_TableLayoutPanel.RowStyles.Add(new System.Windows.Forms.RowStyle());

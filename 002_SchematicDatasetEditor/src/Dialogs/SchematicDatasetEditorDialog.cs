@@ -389,10 +389,18 @@ namespace SchematicDatasetEditor.Dialogs
                 {
                     if (e.Item.Group != null)
                     {
-                        _ignoreEvents = true;
-                        e.Item.Remove();
-                        _ignoreEvents = false;
-                        _datasetLoader.ListView_LoadDataSources(); // re-load more than one data source
+                        MethodInvoker listDataSources = delegate
+                        {
+                            _ignoreEvents = true;
+                            e.Item.Remove();
+                            _ignoreEvents = false;
+                            _datasetLoader.ListView_LoadDataSources(); // re-load more than one data source
+                        };
+                        // Mono raises this event while it is still selecting and focusing the clicked item: change the list once that is done
+                        if (Type.GetType("Mono.Runtime") != null)
+                            BeginInvoke((MethodInvoker)delegate { e.Item.Focused = false; listDataSources(); });
+                        else
+                            listDataSources();
                         return;
                     }
                 }
