@@ -32,7 +32,18 @@ namespace ESRI.ArcGIS.MapCenter
             MapCenterEnvironment.OnlineSearch.GetItemDetails(id,
               new DownloadStringCompletedEventHandler2((s1, e1) =>
               {
-                FoundItemDescription(e.Result, e1.Result);
+                string itemData;
+                string itemDetails;
+                try
+                {
+                  itemData = e.Result;
+                  itemDetails = e1.Result;
+                }
+                catch (Exception)
+                {
+                  return;
+                }
+                FoundItemDescription(itemData, itemDetails);
               }));
 
           }), null);
