@@ -228,6 +228,10 @@ namespace ESRI.ArcGIS.MapCenter
                     DialogResult = true;
                     Close();
                 }
+                else
+                {
+                    MessageBox.Show(args.Error.Message, Properties.Resources.NewGroup, MessageBoxButton.OK, MessageBoxImage.Error);
+                }
             });
         }
 
