@@ -309,6 +309,7 @@ namespace ESRI.ArcGIS.MapCenter
                     {
                         if (stream.Length > 0x100000L)
                         {
+                            stream.Dispose();
                             MessageBox.Show(Properties.Resources.ImageFileTooLarge, Properties.Resources.NewGroup, MessageBoxButton.OK, MessageBoxImage.Hand);
                             FocusManager.SetFocusedElement(this, this.ImageButton);
                         }
@@ -388,12 +389,14 @@ namespace ESRI.ArcGIS.MapCenter
         {
             if (string.IsNullOrEmpty(MapCenterEnvironment.OnlineSearch.FullUserName))
             {
-                // Sign-in runs through a callback, but the join request below is sent right away
-                // either way, without waiting for sign-in to finish.
+                // Sign-in runs through a callback, and the join request is sent from that callback
+                // once sign-in has finished.
                 MapCenterEnvironment.OnlineSearch.SignIn(delegate (Exception ex) {
                     MapCenterWindow window = Utilities.GetParentOfType<MapCenterWindow>(sender as DependencyObject);
                     window.UpdateSignInControls();
+                    MapCenterEnvironment.OnlineSearch.JoinGroup(this._group.Id, new EventHandler<GroupOpEventArgs>(this.GroupDetailsPage_JoinGroupCompleted));
                 });
+                return;
             }
             MapCenterEnvironment.OnlineSearch.JoinGroup(this._group.Id, new EventHandler<GroupOpEventArgs>(this.GroupDetailsPage_JoinGroupCompleted));
         }
