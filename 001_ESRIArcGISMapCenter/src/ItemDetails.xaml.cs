@@ -243,6 +243,7 @@ namespace ESRI.ArcGIS.MapCenter
                 {
                     MessageBox.Show(Properties.Resources.ImageFileTooLarge, Properties.Resources.NewGroup, MessageBoxButton.OK, MessageBoxImage.Hand);
                     FocusManager.SetFocusedElement(this, ImageButton);
+                    imageStream.Dispose();
                     return;
                 }
                 using (imageStream)
@@ -730,8 +731,8 @@ namespace ESRI.ArcGIS.MapCenter
                 {
                     return;
                 }
-                // Reopens the dialog at the path the user just picked.
-                dlg.InitialDirectory = dlg.FileName;
+                // Reopens the dialog in the folder of the path the user just picked.
+                dlg.InitialDirectory = System.IO.Path.GetDirectoryName(dlg.FileName);
             }
 
             // upload the package to update this item
@@ -739,9 +740,12 @@ namespace ESRI.ArcGIS.MapCenter
             {
                 // The first OpenFile only checks that the file can be opened. The upload gets a
                 // stream of its own.
-                if (dlg.OpenFile() == null)
+                using (Stream checkStream = dlg.OpenFile())
                 {
-                    return;
+                    if (checkStream == null)
+                    {
+                        return;
+                    }
                 }
                 // The upload result is not acted on. Failures that throw before the request starts
                 // are shown by the catch below.
