@@ -51,7 +51,7 @@ namespace ESRI.ArcGIS.MapCenter
                 // references: assigning the instance already held skips the native call, while a
                 // different object carrying the same certificate is still pushed.
                 if (_certificate != value)
-                    SetCertificate(value.Handle);
+                    SetCertificate(value != null ? value.Handle : IntPtr.Zero);
                 _certificate = value;
             }
         }
