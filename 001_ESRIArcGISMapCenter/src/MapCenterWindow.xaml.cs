@@ -18,6 +18,7 @@ using System.Xml;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
 using System.Net;
+using System.Globalization;
 
 namespace ESRI.ArcGIS.MapCenter
 {
@@ -127,7 +128,7 @@ namespace ESRI.ArcGIS.MapCenter
 					UpdateSignInControls();
 					ShowFeaturedContent();
 
-					if (string.Compare(MapCenterEnvironment.OnlineSearch.Organization.PortalName, "ArcGIS Online", true) != 0)
+					if (MapCenterEnvironment.OnlineSearch.Organization != null && string.Compare(MapCenterEnvironment.OnlineSearch.Organization.PortalName, "ArcGIS Online", true) != 0)
 					{
 						IArcGISPortal portal = new ArcGISSingleSignonClass();
 						string url = portal.BannerImageUrl;
@@ -438,7 +439,7 @@ namespace ESRI.ArcGIS.MapCenter
 				searchBox.SearchData.IsChecked = true;
 			}
 
-			string query = searchText.Replace(" ", "%20");
+			string query = searchText.Replace("%", "%25").Replace("&", "%26").Replace("#", "%23").Replace("+", "%2B").Replace(" ", "%20");
 
 			string filterQuery = MapCenterEnvironment.DataFilter;
 			filterQuery = " AND " + filterQuery;
@@ -534,7 +535,7 @@ namespace ESRI.ArcGIS.MapCenter
 				searchText += orgId;
 			}
 
-			string query = searchText.Replace(" ", "%20");
+			string query = searchText.Replace("%", "%25").Replace("&", "%26").Replace("#", "%23").Replace("+", "%2B").Replace(" ", "%20");
 
 			if (startIndex > 0)
 				query += "&start=" + startIndex.ToString();
@@ -546,10 +547,17 @@ namespace ESRI.ArcGIS.MapCenter
 
 		private void MapCenter_DownloadGroupsCompleted(object sender, DownloadStringCompletedEventArgs2 e)
 		{
-			JavaScriptSerializer jss = new JavaScriptSerializer();
-			OnlineSearchGroupsResponse groupResult = jss.Deserialize<OnlineSearchGroupsResponse>(e.Result);
-			GroupsPage gp = new GroupsPage(searchBox.SearchString(), groupResult);
-			searchFrame.NavigationService.Navigate(gp);
+			try
+			{
+				JavaScriptSerializer jss = new JavaScriptSerializer();
+				OnlineSearchGroupsResponse groupResult = jss.Deserialize<OnlineSearchGroupsResponse>(e.Result);
+				GroupsPage gp = new GroupsPage(searchBox.SearchString(), groupResult);
+				searchFrame.NavigationService.Navigate(gp);
+			}
+			catch (System.Exception ex)
+			{
+				Trace.WriteLine(ex.Message);
+			}
 		}
 		#endregion // GroupResult
 
@@ -711,6 +719,7 @@ namespace ESRI.ArcGIS.MapCenter
 				UserName.Visibility = Visibility.Collapsed;
 				UserName.Text = "";
 				MyGroupsButton.Visibility = Visibility.Collapsed;
+				MyGroupsButtonAddData.Visibility = Visibility.Collapsed;
 				MyMapsButton.Visibility = Visibility.Collapsed;
 				MyNotificationsButton.Visibility = Visibility.Collapsed;
 
@@ -860,7 +869,7 @@ namespace ESRI.ArcGIS.MapCenter
 				if (xmlVersion == "")
 					return;
 
-				if (double.Parse(xmlVersion) <= double.Parse(ThisAddIn.Version))
+				if (double.Parse(xmlVersion, CultureInfo.InvariantCulture) <= double.Parse(ThisAddIn.Version, CultureInfo.InvariantCulture))
 					return;
 
 				MessageBoxResult result = MessageBox.Show(this, MapCenter.Properties.Resources.UpdateVersionMsg, MapCenter.Properties.Resources.UpdateVersionCaption, MessageBoxButton.YesNoCancel, MessageBoxImage.Question);
@@ -881,8 +890,10 @@ namespace ESRI.ArcGIS.MapCenter
 			{
 				System.Windows.MessageBox.Show(ex.InnerException != null ? ex.InnerException.Message : ex.Message);
 			}
-
-			System.IO.File.Delete(xmlFileLocation);
+			finally
+			{
+				System.IO.File.Delete(xmlFileLocation);
+			}
 		}
 
 		private void DownloadUpdatedAddinFileCompleted(object sender, AsyncCompletedEventArgs e)
