@@ -117,6 +117,11 @@ namespace ESRI.ArcGIS.MapCenter
             }
             catch (System.Exception)
             {
+                if (String.IsNullOrEmpty(m_baseUrl))
+                    m_baseUrl = "http://www.arcgis.com";
+                if (String.IsNullOrEmpty(m_secureUrl))
+                    m_secureUrl = "https://www.arcgisonline.com";
+                url = m_baseUrl;
             }
             return url;
         }
@@ -728,7 +733,23 @@ namespace ESRI.ArcGIS.MapCenter
                 else
                 {
                     JavaScriptSerializer ser = new JavaScriptSerializer();
-                    Organization organization = ser.Deserialize<Organization>(e.Result);
+                    Organization organization = null;
+                    try
+                    {
+                        organization = ser.Deserialize<Organization>(e.Result);
+                    }
+                    catch (Exception ex)
+                    {
+                        if (callback != null)
+                            callback(ex);
+                        return;
+                    }
+                    if (organization == null)
+                    {
+                        if (callback != null)
+                            callback(null);
+                        return;
+                    }
 
                     // If you login to a Named User account using HTTP, get an SSL error, and fail.
                     // For any subsequent requests switch to using HTTPS.
@@ -1407,45 +1428,76 @@ namespace ESRI.ArcGIS.MapCenter
                     try
                     {
                         HttpWebResponse finalResult = (HttpWebResponse)request.EndGetResponse(asyncResult);
-                        Stream rstrCmd = finalResult.GetResponseStream();
-                        StreamReader sr = new StreamReader(rstrCmd);
-                        string respdata = sr.ReadToEnd();
+                        string respdata;
+                        using (finalResult)
+                        {
+                            Stream rstrCmd = finalResult.GetResponseStream();
+                            StreamReader sr = new StreamReader(rstrCmd);
+                            respdata = sr.ReadToEnd();
+                        }
 
                         CallState callstate = new CallState();
                         callstate.Callback = callback;
                         callstate.Data = respdata;
                         if (FinishUpdate != null)
                             _dispatcher.BeginInvoke(FinishUpdate, callstate);
-
-                        finalResult.Close();
                     }
                     catch (WebException webExc)
                     {
                         HttpWebResponse errResp = webExc.Response as HttpWebResponse;
                         if (errResp != null && errResp.StatusCode == HttpStatusCode.ProxyAuthenticationRequired)
                         {
+                            errResp.Close();
                             HttpWebRequest request2 = (HttpWebRequest)WebRequest.Create(new System.Uri(url));
                             request2.Proxy = InitializeWebProxy();
                             request2.PostMultiPartAsync(items, new AsyncCallback((asyncResult2) =>
                                 {
-                                    HttpWebResponse finalResult = (HttpWebResponse)request2.EndGetResponse(asyncResult2);
-                                    Stream rstrCmd = finalResult.GetResponseStream();
-                                    StreamReader sr = new StreamReader(rstrCmd);
-                                    string respdata = sr.ReadToEnd();
+                                    try
+                                    {
+                                        HttpWebResponse finalResult = (HttpWebResponse)request2.EndGetResponse(asyncResult2);
+                                        string respdata;
+                                        using (finalResult)
+                                        {
+                                            Stream rstrCmd = finalResult.GetResponseStream();
+                                            StreamReader sr = new StreamReader(rstrCmd);
+                                            respdata = sr.ReadToEnd();
+                                        }
 
-                                    CallState callstate = new CallState();
-                                    callstate.Callback = callback;
-                                    callstate.Data = respdata;
-                                    if (FinishUpdate != null)
-                                        _dispatcher.BeginInvoke(FinishUpdate, callstate);
-
-                                    finalResult.Close();
+                                        CallState callstate = new CallState();
+                                        callstate.Callback = callback;
+                                        callstate.Data = respdata;
+                                        if (FinishUpdate != null)
+                                            _dispatcher.BeginInvoke(FinishUpdate, callstate);
+                                    }
+                                    catch (Exception retryExc)
+                                    {
+                                        FinishFailedUpdate(retryExc as WebException, FinishUpdate, callback);
+                                    }
                                 }), Certificate, AuthenticationScheme == PortalAuthenticationScheme.IWA);
-                        }                            
+                        }
+                        else
+                        {
+                            FinishFailedUpdate(webExc, FinishUpdate, callback);
+                        }
                     }
                 }), Certificate, AuthenticationScheme == PortalAuthenticationScheme.IWA);
             }
-            catch { }
+            catch (Exception startExc)
+            {
+                FinishFailedUpdate(startExc as WebException, FinishUpdate, callback);
+            }
+        }
+
+        private void FinishFailedUpdate(WebException webExc, Delegate FinishUpdate, object callback)
+        {
+            if (webExc != null && webExc.Response != null)
+                webExc.Response.Close();
+
+            CallState callstate = new CallState();
+            callstate.Callback = callback;
+            callstate.Data = null;
+            if (FinishUpdate != null)
+                _dispatcher.BeginInvoke(FinishUpdate, callstate);
         }
 
         private void FinishedUpdateItemImage(CallState callstate)
@@ -1750,7 +1802,7 @@ namespace ESRI.ArcGIS.MapCenter
             var callback = callstate.Callback as EventHandler<GroupOpEventArgs>;
             GroupOpEventArgs args = new GroupOpEventArgs();
             args.result = new GroupOpResult();
-            args.result.Success = true;
+            args.result.Success = callstate.Data != null;
 
             if (callback != null)
                 callback(this, args);
