@@ -203,6 +203,12 @@ namespace ESRI.ArcGIS.MapCenter
                     catch (Exception exFolder)
                     {
                         Trace.WriteLine(exFolder.Message);
+                        if (foundFolder == searchResult.Folders.Count)
+                        {
+                            ResultListBox.ItemsSource = goodItems;
+                            _userItems = goodItems;
+                            ShowItems();
+                        }
                         return;
                     }
 
@@ -265,41 +271,49 @@ namespace ESRI.ArcGIS.MapCenter
         private void OnOkClick(object sender, RoutedEventArgs e)
         {
             
+            // Replies to an earlier OK are still pending, so nothing is sent again.
+            if (_totalCallbacks > 0)
+                return;
+
             // This records whether the group was public before the dialog, which the
             // non-organization branch needs to detect a change.
             bool publicGroup = _group.Access == "public";
                     
-            // In organization mode the group is always sent for update, whether or not anything
+            // In organization mode the owner always sends the group for update, whether or not anything
             // was changed.
             if (MapCenterEnvironment.OnlineSearch.Organization != null &&
                     MapCenterEnvironment.OnlineSearch.Organization.PortalMode == PortalMode.MultiTenant &&
                     !string.IsNullOrEmpty(MapCenterEnvironment.OnlineSearch.Organization.Name))
             {
-                //Check org vs public
-                if (OrganizationButton.IsChecked == true)
+                // The radio buttons are set from the group only for the owner.
+                if (_group.Owner == MapCenterEnvironment.OnlineSearch.OwnerName)
                 {
-                    _group.Access = "account";
-                }
-                else if (PublicButton.IsChecked == true)
-                {
-                    _group.Access = "public";
-                }
-                else
-                {
-                    _group.Access = "private";
-                }
+                    //Check org vs public
+                    if (OrganizationButton.IsChecked == true)
+                    {
+                        _group.Access = "account";
+                    }
+                    else if (PublicButton.IsChecked == true)
+                    {
+                        _group.Access = "public";
+                    }
+                    else
+                    {
+                        _group.Access = "private";
+                    }
 
-                _group.IsPublic = PublicButton.IsChecked == true;
-                _group.IsInvitationOnly = !(ApplyCheckbox.IsChecked == true);
+                    _group.IsPublic = PublicButton.IsChecked == true;
+                    _group.IsInvitationOnly = !(ApplyCheckbox.IsChecked == true);
 
-                // IsPublic is true only for the public radio button, so an organization-wide group
-                // counts as not public.
-                MapCenterEnvironment.OnlineSearch.UpdateGroup(_group, null);
+                    // IsPublic is true only for the public radio button, so an organization-wide group
+                    // counts as not public.
+                    MapCenterEnvironment.OnlineSearch.UpdateGroup(_group, null);
+                }
 
             }
-            else if (PublicCheckbox.IsChecked != publicGroup)
+            else if (PublicCheckbox.IsChecked != publicGroup || (ApplyCheckbox.IsChecked == true) == _group.IsInvitationOnly)
             {
-                // This runs only when the public box differs from the group's previous state. The
+                // This runs only when the public box or the apply box differs from the group's previous state. The
                 // nullable-to-bool comparison treats a null box as a change.
                 if (PublicCheckbox.IsChecked == true)
                 {
