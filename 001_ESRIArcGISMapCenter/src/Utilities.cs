@@ -289,7 +289,7 @@ namespace ESRI.ArcGIS.MapCenter
             string val = value as string;
             // Any string not exactly four characters long is hidden before the case-sensitive
             // compare.
-            if (val.Length != 4)
+            if (val == null || val.Length != 4)
             {
                 return Visibility.Collapsed;
             }
@@ -308,7 +308,7 @@ namespace ESRI.ArcGIS.MapCenter
         {
             string str = value as string;
             // The match is case-insensitive; only these three item types show the Open button.
-            str = str.ToLower();
+            str = (str ?? string.Empty).ToLower();
             if (str.Equals("web map") || str.Equals("explorer web map") || str.Equals("map package"))
             {
                 return Visibility.Visible;
