@@ -2110,6 +2110,7 @@ namespace SchematicDatasetEditor.CustomControls
         private void script_DataGridView_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
             WriteScriptParameterNames();
+            FireOnChangeEvent();
         }
 
         private void GeometryRadioButton_CheckedChanged(object sender, EventArgs e)
@@ -2679,6 +2680,8 @@ namespace SchematicDatasetEditor.CustomControls
         {
             // Instanciate a temporary UI Object
             ISchematicAttribute tempAttribute = Global.CreateObjectFromClassID(_attributeUID) as ISchematicAttribute;
+            if (tempAttribute == null)
+                return;
             ISchematicAttributeManagement attributeManagement = (ISchematicAttributeManagement)tempAttribute;
 
 
@@ -2767,6 +2770,8 @@ namespace SchematicDatasetEditor.CustomControls
         {
             // Instanciate a temporary UI Object
             ISchematicAttribute tempAttribute = Global.CreateObjectFromClassID(_attributeUID) as ISchematicAttribute;
+            if (tempAttribute == null)
+                return;
             ISchematicAttributeManagement attributeManagement = (ISchematicAttributeManagement)tempAttribute;
 
 
