@@ -866,6 +866,8 @@ namespace SchematicDatasetEditor.CustomControls
                     // We will remove, rebuild, and reassociate.
                     _elementClass.Delete(false);
                     _elementClass = NewElementClass(_schematicDataset, parentElementClass, true);
+                    if (_elementClass == null)
+                        throw new InvalidOperationException(Properties.Resources.error_UnableToChangeType);
 
                     foreach (ISchematicDiagramClass diagramClass in diagramClasses)
                         diagramClass.AssociateSchematicElementClass(_elementClass);
@@ -924,7 +926,7 @@ namespace SchematicDatasetEditor.CustomControls
             }
             catch (Exception ex)
             {
-                string message = _resUtils.ReplaceMacros(Properties.Resources.error_AssociatingObjectClass, _selectedDatasetName.Name, Properties.Settings.Default.VerboseErrorMessages ? ex.ToString() : ex.Message);
+                string message = _resUtils.ReplaceMacros(Properties.Resources.error_AssociatingObjectClass, _selectedDatasetName != null ? _selectedDatasetName.Name : Properties.Resources.item_None, Properties.Settings.Default.VerboseErrorMessages ? ex.ToString() : ex.Message);
                 MessageBox.Show(this, message, Properties.Resources.error_AssociatingObjectClass_Title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
@@ -997,7 +999,7 @@ namespace SchematicDatasetEditor.CustomControls
             {
                 shapeField = null;
                 if (throwOnError)
-                    throw new SystemException(_resUtils.ReplaceMacros(Properties.Resources.error_BuildingShapeField, ex.Message), ex.InnerException);
+                    throw new SystemException(_resUtils.ReplaceMacros(Properties.Resources.error_BuildingShapeField, ex.Message), ex);
 
                 string message = _resUtils.ReplaceMacros(Properties.Resources.error_BuildingShapeField, Properties.Settings.Default.VerboseErrorMessages ? ex.ToString() : ex.Message);
                 MessageBox.Show(this, message, Properties.Resources.error_BuildingShapeField_Title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
