@@ -2,8 +2,8 @@
  * Lists the layout algorithms of the assigned schematic diagram class in a grid, one row per
  * algorithm, showing its position, label and two checkboxes for available and overridable. Each
  * row's Tag holds its algorithm. The selection handler keeps _currentAlgorithm and
- * _currentDataGridViewRow pointing at the selected row, and the toolstrip and checkbox handlers
- * act on them. Every edit first rewrites the affected rows through AddRow. UpdateAllProperties
+ * _currentDataGridViewRow pointing at the selected row, and the toolstrip handlers act on them;
+ * the checkbox handler acts on the clicked row. Every edit first rewrites the affected rows through AddRow. UpdateAllProperties
  * then copies the whole grid back to the diagram class in row order and raises OnChange on the
  * first change after a load.
  */
@@ -244,11 +244,12 @@ namespace SchematicDatasetEditor.CustomControls
                 visible = !visible;
             else if (e.ColumnIndex == editableColumn.Index)
                 editable = !editable;
-            // The new flags go to the selected row's algorithm. AddRow then redraws the row from
+            // The new flags go to the clicked row's algorithm. AddRow then redraws the row from
             // it so that the cells match before UpdateAllProperties reads them back.
-            _currentAlgorithm.Available = visible;
-            _currentAlgorithm.Overridable = editable;
-            AddRow(_currentAlgorithm, r.Index);
+            ISchematicAlgorithm clickedAlgorithm = r.Tag as ISchematicAlgorithm;
+            clickedAlgorithm.Available = visible;
+            clickedAlgorithm.Overridable = editable;
+            AddRow(clickedAlgorithm, r.Index);
             UpdateAllProperties();
         }
 
