@@ -488,7 +488,7 @@ namespace SchematicDatasetEditor.CustomControls
         {
             // Ignore all but the checkbox column.
 
-            if (_isReadOnly || e.ColumnIndex != RulesActive.Index)
+            if (_isReadOnly || e.ColumnIndex != RulesActive.Index || e.RowIndex < 0)
                 return;
 
             // Turn on (or off) the selected rule.
