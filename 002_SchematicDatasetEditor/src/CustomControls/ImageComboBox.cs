@@ -122,16 +122,16 @@ namespace SchematicDatasetEditor.CustomControls
                 return;
             }
 
-            // Draw focused rectangle around the item
-            if ((e.State & DrawItemState.Focus) == DrawItemState.Focus)
-            {
-                e.DrawFocusRectangle();
-            }
-
             // Draw backfill
             if ((e.State & DrawItemState.Disabled) != DrawItemState.Disabled)
             {
                 e.DrawBackground();
+            }
+
+            // Draw focused rectangle around the item
+            if ((e.State & DrawItemState.Focus) == DrawItemState.Focus)
+            {
+                e.DrawFocusRectangle();
             }
 
             // Perform fore-color brush
@@ -212,6 +212,7 @@ namespace SchematicDatasetEditor.CustomControls
                         Rectangle r = new Rectangle(e.Bounds.X, e.Bounds.Y, img.Width, img.Height);
                         e.Graphics.DrawImage(img, r);
                     }
+                    img.Dispose();
                 }
             }
             else
