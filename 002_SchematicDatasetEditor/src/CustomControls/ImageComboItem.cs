@@ -94,7 +94,10 @@ namespace SchematicDatasetEditor.CustomControls
 
                 if (_projectViewItem == null)
                 {
-                    InitializeClass();
+                    ImageIndex = -1;
+                    ImageKey = null;
+                    ItemSubType = ItemSubType.NoSubType;
+                    ItemType = ItemType.NotSet;
                 }
                 else
                 {
