@@ -811,6 +811,7 @@ namespace SchematicDatasetEditor
       IList<string> externalReferences = _schematicUtils.GetExternalReferences(_schematicDataset);
       foreach (string externalReference in externalReferences)
       {
+        if (specialTreeNode.Nodes[externalReference] != null) continue;
         TreeNode treeNode = specialTreeNode.Nodes.Add(externalReference, externalReference);
         ProjectViewItem projectViewItem = new ProjectViewItem(treeNode, ItemType.ExternalReference);
         if (!_isReadOnly)
@@ -1062,6 +1063,7 @@ namespace SchematicDatasetEditor
           {
             firstItem = serverGroup.Items[0];
             firstItem.Selected = true;
+            break;
           }
         }
       }
@@ -1089,6 +1091,7 @@ namespace SchematicDatasetEditor
         {
           IProgressDialogFactory progDlgFactory = new ProgressDialogFactoryClass();
           trackCancel.Progressor = (IProgressor)progDlgFactory.Create(trackCancel, 0);
+          progressDlg = trackCancel.Progressor as IProgressDialog;
         }
         IEnumSchematicDataSource enumSchematicDataSources = schematicDatasetDesign.FindUnusedDataSources(trackCancel);
         progressDlg = trackCancel.Progressor as IProgressDialog;
