@@ -113,6 +113,17 @@ namespace SchematicDatasetEditor.Tests
                     Assert.False(F<Button>(editor, "button_Tables_Down").Enabled);
                     F<Button>(editor, "button_Tables_Up").PerformClick();
                     Assert.Equal(51, Rows(editor, "dataGridView_Tables").Rows[0][0]);
+                    // a table chosen again, and a query run again, start at their first page
+                    tables.Items[0].Selected = false;
+                    tables.Items[0].Selected = true;
+                    Application.DoEvents();
+                    F<Button>(editor, "button_Tables_Down").PerformClick();
+                    Assert.Equal(51, Rows(editor, "dataGridView_Tables").Rows[0][0]);
+                    EditorSession.Call(editor, "button_AllRecords_Click", null, EventArgs.Empty);
+                    EditorSession.Call(editor, "button_ResultsDown_Click", null, EventArgs.Empty);
+                    EditorSession.Call(editor, "button_AllRecords_Click", null, EventArgs.Empty);
+                    EditorSession.Call(editor, "button_ResultsDown_Click", null, EventArgs.Empty);
+                    Assert.Equal(51, Rows(editor, "dataGridView_Results").Rows[0][0]);
                 });
             }
         }

@@ -665,6 +665,7 @@ namespace SchematicDatasetEditor.Dialogs
 		{
 			Cursor = Cursors.WaitCursor;
 			_adapterTables = null;
+			_pageIndexTables = 0;
 			dataGridView_Tables.DataSource = null;
 			ISchematicRecordset recordset = GetRecordsetFromTable();
 			if (recordset != null)
@@ -710,6 +711,7 @@ namespace SchematicDatasetEditor.Dialogs
 		{
 			Cursor = Cursors.WaitCursor;
 			_adapterResults = null;
+			_pageIndexResults = 0;
 			dataGridView_Results.DataSource = null;
 			// Accept stays disabled while the query runs and is enabled again at the end.
 			button_Accept.Enabled = false;
@@ -1010,7 +1012,7 @@ namespace SchematicDatasetEditor.Dialogs
 			string newText = e.Label;
 			// A null label means the user cancelled the edit, so the current text is checked
 			// instead. Because the item itself is skipped, that case always passes.
-			if (string.IsNullOrEmpty(newText)) newText = itemToEdit.Text;
+			if (newText == null) newText = itemToEdit.Text;
 			if (!string.IsNullOrEmpty(newText))
 			{
 				foreach (ListViewItem item in listView_Identifiers_To.Items)
