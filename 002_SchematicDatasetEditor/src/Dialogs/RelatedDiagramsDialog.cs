@@ -279,6 +279,7 @@ namespace SchematicDatasetEditor.Dialogs
 				{
 					IProgressDialogFactory progressDialogFactory = new ProgressDialogFactoryClass();
 					trackCancel.Progressor = progressDialogFactory.Create(trackCancel, 0);
+					pDialog = trackCancel.Progressor as IProgressDialog;
 				}
 				foreach (ListViewItem item in diagramListView.Items)
 				{
