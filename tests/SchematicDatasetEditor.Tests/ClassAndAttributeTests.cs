@@ -317,6 +317,7 @@ namespace SchematicDatasetEditor.Tests
                 Click(session, "menuItem_Attribute_Delete");
                 Assert.Null(session.Node("Network", "Feeders", "Stations", "Voltage"));
                 Select(session, "Network", "Feeders", "Stations");
+                Assert.True(session.Get<ToolStripDropDownButton>("projectDropDownButton_Edit").Available); // the toolbar's Delete
                 Click(session, "menuItem_ElementClass_Delete");
                 Select(session, "Network", "Traces");
                 Click(session, "menuItem_DiagramClass_Delete");

@@ -836,11 +836,13 @@ namespace SchematicDatasetEditor.Dialogs
 
         private void menuItem_DiagramClass_ResetLayerTemplate_Click(object sender, EventArgs e)
         {
-            MessageBoxEx frmMessageBoxEx = new MessageBoxEx(
+            using (MessageBoxEx frmMessageBoxEx = new MessageBoxEx(
                 Properties.Resources.message_ResetLayerTemplate,
-                _resUtils.RemoveSpecialCharacters(menuItem_DiagramClass_ResetLayerTemplate.Text), MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
-            if (frmMessageBoxEx.ShowDialog(this) != DialogResult.Yes)
-                return;
+                _resUtils.RemoveSpecialCharacters(menuItem_DiagramClass_ResetLayerTemplate.Text), MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2))
+            {
+                if (frmMessageBoxEx.ShowDialog(this) != DialogResult.Yes)
+                    return;
+            }
 
             ISchematicDiagramClass diagramClass = GetSelectedDiagramClass();
             if (diagramClass == null)
@@ -886,6 +888,7 @@ namespace SchematicDatasetEditor.Dialogs
                 diagramClass.SchematicLayerTemplate = schematicLayer;
 
                 _datasetLoader.SchematicDataset.HasChanged = true;
+                projectToolStripButton_Save.Enabled = true;
             }
             catch (Exception ex)
             {
@@ -2097,9 +2100,10 @@ namespace SchematicDatasetEditor.Dialogs
                     MessageBox.Show(this, message, Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
-            catch
+            catch (Exception ex)
             {
                 Cursor = Cursors.Default;
+                MessageBox.Show(this, Properties.Settings.Default.VerboseErrorMessages ? ex.ToString() : ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
 
@@ -2557,6 +2561,7 @@ namespace SchematicDatasetEditor.Dialogs
             menuItem_DiagramClass_Delete.Visible = canDelete;
             menuItem_ElementClass_Delete.Visible = canDelete;
             menuItem_Attribute_Delete.Visible = canDelete;
+            projectDropDownButton_Edit.Visible = canCut || canCopy || canPaste || canDelete;
 
             // the default data source cannot be deleted
             bool canDeleteDataSource = pvItem.ItemType == ItemType.DataSource;
@@ -2777,7 +2782,10 @@ namespace SchematicDatasetEditor.Dialogs
 
             // remove entry if already saved - add renewed item at last index
             if (m_lastSelectedItems.ContainsKey(datasetName))
+            {
                 m_lastSelectedItems.Remove(datasetName);
+                m_lastSelectedItems = new Dictionary<string, string>(m_lastSelectedItems);
+            }
             m_lastSelectedItems.Add(datasetName, itemNamePath);
 
             bool ok = m_lastSelectedItems.ContainsKey(datasetName);
