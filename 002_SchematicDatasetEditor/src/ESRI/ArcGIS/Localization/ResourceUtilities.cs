@@ -286,7 +286,7 @@ namespace ESRI.ArcGIS.Localization
         /// </remarks>
         public string ReplaceMacros(string resourceName, params string[] replacements)
         {
-            string templateText = GetString(resourceName);
+            string templateText = (_resourceManager == null || resourceName == null) ? resourceName : (_resourceManager.GetString(resourceName) ?? resourceName);
             if (string.IsNullOrEmpty(templateText)) { return string.Empty; }
 
             // First recursively expand inline macros.
@@ -897,7 +897,7 @@ namespace ESRI.ArcGIS.Localization
                 _loadedContextMenuStripNames = new List<string>();
             }
 
-            if (_loadedContextMenuStripNames.Contains(contextMenuStrip.Name))
+            if (!string.IsNullOrEmpty(contextMenuStrip.Name) && _loadedContextMenuStripNames.Contains(contextMenuStrip.Name))
             {
                 if (!forceReload)
                     return;
@@ -942,7 +942,10 @@ namespace ESRI.ArcGIS.Localization
                 _loadedContextMenuNames.Remove(contextMenu.Name);
             }
 
-            this.LoadToolStripStrings(contextMenu);
+            foreach (MenuItem item in contextMenu.MenuItems)
+            {
+                this.LoadToolStripStrings(item);
+            }
 
             _loadedContextMenuNames.Add(contextMenu.Name);
         }
@@ -1287,6 +1290,14 @@ namespace ESRI.ArcGIS.Localization
                 MenuItem menuItem = toolStripObject as MenuItem;
                 if (menuItem != null && menuItem.Text.Length > 0)
                     menuItem.Text = GetString(menuItem.Text);
+
+                if (menuItem != null)
+                {
+                    foreach (MenuItem child in menuItem.MenuItems)
+                    {
+                        this.LoadToolStripStrings(child);
+                    }
+                }
             }
 
             if (toolStripObject is ToolStrip)
