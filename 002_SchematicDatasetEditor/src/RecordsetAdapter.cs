@@ -136,8 +136,13 @@ namespace SchematicDatasetEditor
                     this._recordset.MoveNext();
                 }
             }
-            catch
-            {   
+            catch (Exception error)
+            {
+                MessageBox.Show(
+                    Settings.Default.VerboseErrorMessages ? error.ToString() : error.Message, 
+                    error.Source, 
+                    MessageBoxButtons.OK, 
+                    MessageBoxIcon.Exclamation);
             }
             
             return recordCount;
