@@ -1,7 +1,7 @@
 /*
- * Stand-in for kernel32's LoadLibrary, as MessageBoxEx.cs calls it to get the
- * module handle of user32.dll. Built as libkernel32.so and mapped by the
- * dllmap in src/App.config.
+ * Stand-in for kernel32's LoadLibrary and FreeLibrary, as MessageBoxEx.cs calls
+ * them to get and release the module handle of user32.dll. Built as
+ * libkernel32.so and mapped by the dllmap in src/App.config.
  * The module named by the path (its last part, "user32.dll" ...) is loaded as
  * the stand-in lib<name>.so that lies beside this library; the handle is the
  * one dlopen gives, or NULL where there is no such module.
@@ -50,4 +50,10 @@ void *LoadLibrary(const char *lpFileName)
 
     snprintf(path, sizeof(path), "%s/lib%s.so", dir, base);
     return dlopen(path, RTLD_NOW);
+}
+
+/* releases a handle LoadLibrary gave; nonzero on success, as Windows' BOOL */
+int FreeLibrary(void *hModule)
+{
+    return hModule != NULL && dlclose(hModule) == 0;
 }

@@ -56,6 +56,9 @@ namespace System.Windows.Forms
         [DllImport("kernel32")]
         private static extern IntPtr LoadLibrary(string lpFileName);
 
+        [DllImport("kernel32")]
+        private static extern bool FreeLibrary(IntPtr hModule);
+
         [DllImport("user32.dll", CharSet = CharSet.Auto)]
         private static extern int LoadString(IntPtr hInstance, uint uID, StringBuilder lpBuffer, int nBufferMax);
 
@@ -924,6 +927,8 @@ namespace System.Windows.Forms
 
             LoadString(hUser32, NO_CAPTION, sb, sb.Capacity);
             _systemText_No = sb.ToString();
+
+            FreeLibrary(hUser32);
         }
 
         private void SetIcon()
