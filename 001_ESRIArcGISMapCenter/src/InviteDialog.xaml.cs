@@ -29,7 +29,7 @@ namespace ESRI.ArcGIS.MapCenter
         private void Search_Click(object sender, RoutedEventArgs e)
         {
             // Spaces are encoded as the other searches do.
-            MapCenterEnvironment.OnlineSearch.DoUserSearch(SearchTextBox.Text.Replace(" ", "%20"), InviteDialog_UsersFound);
+            MapCenterEnvironment.OnlineSearch.DoUserSearch(SearchTextBox.Text.Replace("%", "%25").Replace("&", "%26").Replace("#", "%23").Replace("+", "%2B").Replace(" ", "%20"), InviteDialog_UsersFound);
         }
 
         private void InviteDialog_UsersFound(object sender, DownloadStringCompletedEventArgs2 e)
