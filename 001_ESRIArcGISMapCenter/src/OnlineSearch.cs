@@ -1789,10 +1789,11 @@ namespace ESRI.ArcGIS.MapCenter
 
         private void OnlineSearch_RemoveGroupMember_Completed(CallState callstate)
         {
+            RemoveUsersResult usersRemovedResult = null;
             try
             {
                 JavaScriptSerializer ser = new JavaScriptSerializer();
-                var usersRemovedResult = ser.Deserialize<List<string>>((string) callstate.Data);
+                usersRemovedResult = ser.Deserialize<RemoveUsersResult>((string) callstate.Data);
             }
             catch (Exception ex)
             {
@@ -1802,7 +1803,8 @@ namespace ESRI.ArcGIS.MapCenter
             var callback = callstate.Callback as EventHandler<GroupOpEventArgs>;
             GroupOpEventArgs args = new GroupOpEventArgs();
             args.result = new GroupOpResult();
-            args.result.Success = callstate.Data != null;
+            args.result.Success = usersRemovedResult != null && usersRemovedResult.Error == null
+                && (usersRemovedResult.NotRemoved == null || usersRemovedResult.NotRemoved.Length == 0);
 
             if (callback != null)
                 callback(this, args);

@@ -1,7 +1,7 @@
 /*
  * The replies of the portal's update requests, as the completion handlers in OnlineSearch read
  * them: most report success, sharing reports the item id, creating a group returns the group or
- * an error.
+ * an error, removing group members lists those not removed or an error.
  */
 namespace ESRI.ArcGIS.MapCenter
 {
@@ -23,6 +23,12 @@ namespace ESRI.ArcGIS.MapCenter
     public class GroupOpResult
     {
         public bool Success { get; set; }
+    }
+
+    public class RemoveUsersResult
+    {
+        public string[] NotRemoved { get; set; }
+        public Error Error { get; set; }
     }
 
     public class UpdateItemResult
